@@ -1,6 +1,9 @@
 using UnityEngine;
 [System.Serializable]
 public partial class SelfDestroy : MonoBehaviour {
+	public float timeToDestroy;
+	public float timeToStopEmit;
+	private float startTime;
 	public SelfDestroy () {
 	}
 	public void Start () {

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CUISystemMsg : MonoBehaviour
+{
+	public static void Popup(int id)
+	{
+		throw new System.NotImplementedException("[widgets]");
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ItemNameTableEntry
+{
+	public int m_iID;
+	public string m_sName;
+	public string m_sTip;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MPlayerHUD : MonoBehaviour
+{
+	public void SetPlayer(CMainPlayer player)
+	{
+		throw new System.NotImplementedException("[player]");
+	}
+}

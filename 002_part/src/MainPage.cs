@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MainPage : MonoBehaviour
+{
+	public GUISkin m_Skin;
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+// Pose ids of a character on foot; the pose table names the animation clip of each for a weapon type.
+public enum POSE_ID
+{
+	POSE_ID_WAIT = 1,
+	POSE_ID_WAIT_DEAD = 2,
+	POSE_ID_MOVE = 101,
+	POSE_ID_HIT = 201,
+	POSE_ID_DEAD = 202,
+	POSE_ID_PLAY_ATTACK_1 = 301,
+	POSE_ID_PLAY_ATTACK_2 = 302,
+	POSE_ID_PLAY_ATTACK_3 = 303,
+	POSE_ID_PLAY_ATTACK_4 = 304,
+	POSE_ID_PLAY_ATTACK_5 = 305,
+	POSE_ID_PLAY_ATTACK_6 = 306,
+	POSE_ID_PLAY_ART_1 = 401,
+	POSE_ID_PLAY_ART_2 = 402,
+	POSE_ID_PLAY_ART_3 = 403,
+	POSE_ID_PLAY_ART_4 = 404,
+	POSE_ID_PLAY_ART_5 = 405,
+	POSE_ID_PLAY_SKILL = 501,
+	POSE_ID_PLAY_SKILL_2 = 502,
+	POSE_ID_PLAY_SKILL_3 = 503,
+	POSE_ID_PLAY_SKILL_4 = 504,
+	POSE_ID_PLAY_OP = 801,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SuperCorpseController : MonoBehaviour
+{
+	public bool IsJumping()
+	{
+		throw new System.NotImplementedException("[enemies]");
+	}
+}

@@ -1,0 +1,58 @@
+// The example host's scene builders: each creates the objects a scene's scripts look up, with their inspector values.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
+	{
+		{ "Samples", Samples },
+	};
+
+	// Arguments given after the scene name (e.g. which arena); builders read them.
+	public static string[] Args = new string[0];
+
+	// A fresh engine with the named scene built; later Application.LoadLevel calls come back through SceneBuilder.
+	public static void Start(string name, params string[] args)
+	{
+		Args = args;
+		EngineHost.Reset();
+		EngineHost.SceneBuilder = Build;
+		EngineHost.LoadScene(name);
+	}
+
+	static void Build(string name)
+	{
+		Action builder;
+		if (Builders.TryGetValue(name, out builder))
+			builder();
+		else
+			Debug.Log("[Host] no scene named " + name + " in the example");
+	}
+
+	public static string Arg(int index, string fallback)
+	{
+		return Args.Length > index ? Args[index] : fallback;
+	}
+
+	public static GameObject Make(string name, string tag = null, Transform parent = null)
+	{
+		GameObject go = new GameObject(name);
+		if (tag != null)
+			go.tag = tag;
+		if (parent != null)
+			go.transform.parent = parent;
+		return go;
+	}
+
+	// An effect that emits for two seconds and is gone after four.
+	static void Samples()
+	{
+		GameObject effect = Make("Effect");
+		effect.AddComponent<ParticleEmitter>().emit = true;
+		SelfDestroy selfDestroy = effect.AddComponent<SelfDestroy>();
+		selfDestroy.timeToStopEmit = 2f;
+		selfDestroy.timeToDestroy = 4f;
+	}
+}
