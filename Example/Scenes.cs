@@ -1,14 +1,17 @@
 // The example host's scene builders: each creates the objects a scene's scripts look up, with their inspector values.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
 {
-	public static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
-	{
-		{ "Samples", Samples },
-	};
+	// Every static method of Scenes marked [Scene] builds the scene of its name; scene groups live in their own partial files.
+	public static readonly Dictionary<string, Action> Builders = typeof(Scenes)
+		.GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+		.Where(m => m.IsDefined(typeof(SceneAttribute), false))
+		.ToDictionary(m => m.Name, m => (Action)Delegate.CreateDelegate(typeof(Action), m));
 
 	// Arguments given after the scene name (e.g. which arena); builders read them.
 	public static string[] Args = new string[0];
@@ -47,6 +50,7 @@ public static partial class Scenes
 	}
 
 	// An effect that emits for two seconds and is gone after four.
+	[Scene]
 	static void Samples()
 	{
 		GameObject effect = Make("Effect");
@@ -55,4 +59,9 @@ public static partial class Scenes
 		selfDestroy.timeToStopEmit = 2f;
 		selfDestroy.timeToDestroy = 4f;
 	}
+}
+
+[AttributeUsage(AttributeTargets.Method)]
+public class SceneAttribute : Attribute
+{
 }
