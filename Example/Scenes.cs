@@ -48,17 +48,6 @@ public static partial class Scenes
 			go.transform.parent = parent;
 		return go;
 	}
-
-	// An effect that emits for two seconds and is gone after four.
-	[Scene]
-	static void Samples()
-	{
-		GameObject effect = Make("Effect");
-		effect.AddComponent<ParticleEmitter>().emit = true;
-		SelfDestroy selfDestroy = effect.AddComponent<SelfDestroy>();
-		selfDestroy.timeToStopEmit = 2f;
-		selfDestroy.timeToDestroy = 4f;
-	}
 }
 
 [AttributeUsage(AttributeTargets.Method)]

@@ -7,6 +7,7 @@ public class CHorseSkillTable
 
 	public void ParseText(string text)
 	{
-		throw new System.NotImplementedException("[data]");
+		foreach (HorseSkillEntry entry in CommonData.ParseRows<HorseSkillEntry>(text))
+			m_mapEntry[entry.m_iID] = entry;
 	}
 }

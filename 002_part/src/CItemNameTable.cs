@@ -7,6 +7,7 @@ public class CItemNameTable
 
 	public void ParseText(string text)
 	{
-		throw new System.NotImplementedException("[data]");
+		foreach (ItemNameTableEntry entry in CommonData.ParseRows<ItemNameTableEntry>(text))
+			m_mapEntry[entry.m_iID] = entry;
 	}
 }

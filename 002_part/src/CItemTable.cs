@@ -7,6 +7,7 @@ public class CItemTable
 
 	public void ParseText(string text)
 	{
-		throw new System.NotImplementedException("[data]");
+		foreach (ItemTableEntry entry in CommonData.ParseRows<ItemTableEntry>(text))
+			m_mapEntry[entry.m_iID] = entry;
 	}
 }

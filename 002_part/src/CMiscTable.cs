@@ -7,6 +7,7 @@ public class CMiscTable
 
 	public void ParseText(string text)
 	{
-		throw new System.NotImplementedException("[data]");
+		foreach (CMiscEntry entry in CommonData.ParseRows<CMiscEntry>(text))
+			m_mapEntry[entry.m_iID] = entry;
 	}
 }

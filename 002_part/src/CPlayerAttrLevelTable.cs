@@ -7,6 +7,7 @@ public class CPlayerAttrLevelTable
 
 	public void ParseText(string text)
 	{
-		throw new System.NotImplementedException("[data]");
+		foreach (CPlayerAttrLevelEntry entry in CommonData.ParseRows<CPlayerAttrLevelEntry>(text))
+			m_mapEntry[entry.m_iID] = entry;
 	}
 }

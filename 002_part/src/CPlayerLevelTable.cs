@@ -7,6 +7,7 @@ public class CPlayerLevelTable
 
 	public void ParseText(string text)
 	{
-		throw new System.NotImplementedException("[data]");
+		foreach (CPlayerLevelEntry entry in CommonData.ParseRows<CPlayerLevelEntry>(text))
+			m_mapEntry[entry.m_iID] = entry;
 	}
 }

@@ -7,6 +7,7 @@ public class CSkillTable
 
 	public void ParseText(string text)
 	{
-		throw new System.NotImplementedException("[data]");
+		foreach (SkillEntry entry in CommonData.ParseRows<SkillEntry>(text))
+			m_mapEntry[entry.m_iID] = entry;
 	}
 }

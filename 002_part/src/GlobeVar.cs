@@ -14,10 +14,11 @@ public class GlobeVar
 	public const int ITEM_TYPE_WEAPON = 1;
 	public const int ITEM_TYPE_PC_EQUIP = 2;
 
-	// Weapon types (a weapon's ItemTableEntry.m_iPartID): sword, spear, lance.
+	// Weapon types (a weapon's ItemTableEntry.m_iPartID) run from 1 to WEAPON_TYPE_NUM: 1 sword,
+	// 2 spear, 3-5 the lance-like weapons; the animations take types 1-5.
 	public const int WEAPON_TYPE_1 = 1;
 	public const int WEAPON_TYPE_2 = 2;
-	public const int WEAPON_TYPE_NUM = 3;
+	public const int WEAPON_TYPE_NUM = 5;
 
 	public const int CHARACTER_FINAL_LEVEL = 50;
 

@@ -1,10 +1,13 @@
 using UnityEngine;
 
+// The first touch, or the mouse where there is no touch.
 public static class MGameInput
 {
 	public static bool IsTouchBegan()
 	{
-		throw new System.NotImplementedException("[data]");
+		if (Input.touchCount > 0)
+			return Input.GetTouch(0).phase == TouchPhase.Began;
+		return Input.GetMouseButtonDown(0);
 	}
 
 	// Bottom-left origin.
@@ -12,7 +15,9 @@ public static class MGameInput
 	{
 		get
 		{
-			throw new System.NotImplementedException("[data]");
+			if (Input.touchCount > 0)
+				return Input.GetTouch(0).position;
+			return new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 		}
 	}
 
@@ -20,7 +25,8 @@ public static class MGameInput
 	{
 		get
 		{
-			throw new System.NotImplementedException("[data]");
+			Vector2 position = Position;
+			return new Vector2(position.x, Screen.height - position.y);
 		}
 	}
 }

@@ -1,13 +1,16 @@
 using UnityEngine;
 
-// Sound and music switches are kept in prefs.
+// Sound and music switches are kept in prefs (device settings, not part of the saved game); the game's
+// own sounds and music play through one AudioSource on a kept object.
 public static class PlaySound
 {
+	private static AudioSource m_pSource = null;
+
 	public static bool IsSoundEnabled
 	{
 		get
 		{
-			throw new System.NotImplementedException("[data]");
+			return PlayerPrefs.GetInt("SoundEnabled", 1) == 1;
 		}
 	}
 
@@ -15,27 +18,54 @@ public static class PlaySound
 	{
 		get
 		{
-			throw new System.NotImplementedException("[data]");
+			return PlayerPrefs.GetInt("MusicEnabled", 1) == 1;
 		}
 	}
 
 	public static void EnableSound(bool enable)
 	{
-		throw new System.NotImplementedException("[data]");
+		PlayerPrefs.SetInt("SoundEnabled", enable ? 1 : 0);
+		PlayerPrefs.Save();
 	}
 
+	// Turning music off stops what is playing.
 	public static void EnableMusic(bool enable)
 	{
-		throw new System.NotImplementedException("[data]");
+		PlayerPrefs.SetInt("MusicEnabled", enable ? 1 : 0);
+		PlayerPrefs.Save();
+		if (!enable && m_pSource != null)
+			m_pSource.Stop();
 	}
 
+	// Plays Resources/Sound/<name> once, when sound is on.
 	public static void PlayGlobalSound(string name)
 	{
-		throw new System.NotImplementedException("[data]");
+		if (!IsSoundEnabled)
+			return;
+		Source.PlayOneShot(Resources.Load("Sound/" + name, typeof(AudioClip)) as AudioClip);
 	}
 
+	// Loops Resources/Music/title, when music is on.
 	public static void PlayTitleMusic()
 	{
-		throw new System.NotImplementedException("[data]");
+		if (!IsMusicEnabled)
+			return;
+		Source.clip = Resources.Load("Music/title", typeof(AudioClip)) as AudioClip;
+		Source.loop = true;
+		Source.Play();
+	}
+
+	private static AudioSource Source
+	{
+		get
+		{
+			if (m_pSource == null)
+			{
+				GameObject obj = new GameObject("PlaySound");
+				Object.DontDestroyOnLoad(obj);
+				m_pSource = obj.AddComponent<AudioSource>();
+			}
+			return m_pSource;
+		}
 	}
 }

@@ -13,8 +13,9 @@ public class StoreTableEntry : System.IComparable<StoreTableEntry>
 	public int m_iState;
 	public float m_fCost;
 
+	// Store lists run in id order.
 	public int CompareTo(StoreTableEntry other)
 	{
-		throw new System.NotImplementedException("[data]");
+		return m_iID.CompareTo(other.m_iID);
 	}
 }

@@ -1,4 +1,6 @@
-// Stand-in for the EU operator's ad SDK (MADS): no ads are shown.
+// Stand-in for the EU operator's ad SDK (MADS): no ads are shown; calls are printed.
+using UnityEngine;
+
 public class EUAdPlayer
 {
 	public enum ADZONE
@@ -19,21 +21,22 @@ public class EUAdPlayer
 
 	public void DisplayAdInline(ADZONE zone, int x, int y)
 	{
-		throw new System.NotImplementedException("[data]");
+		Debug.Log("[Ads] inline " + zone + " at " + x + ", " + y);
 	}
 
 	public void DisplayAdOverlay(ADZONE zone)
 	{
-		throw new System.NotImplementedException("[data]");
+		Debug.Log("[Ads] overlay " + zone);
 	}
 
 	public void CloseAds()
 	{
-		throw new System.NotImplementedException("[data]");
+		Debug.Log("[Ads] close");
 	}
 
+	// Registers the ad SDK's own button of the page.
 	public void ButtonRegister()
 	{
-		throw new System.NotImplementedException("[data]");
+		Debug.Log("[Ads] button registered");
 	}
 }

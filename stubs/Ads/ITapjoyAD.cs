@@ -1,8 +1,10 @@
-// Stand-in for the Tapjoy ad SDK: no ads are shown.
+// Stand-in for the Tapjoy ad SDK: no ads are shown; calls are printed.
+using UnityEngine;
+
 public static class ITapjoyAD
 {
 	public static void HideAD()
 	{
-		throw new System.NotImplementedException("[data]");
+		Debug.Log("[Tapjoy] hide ad");
 	}
 }

@@ -1,4 +1,6 @@
-// Stand-in for the China Mobile billing SDK: billing answers unpaid.
+// Stand-in for the China Mobile billing SDK: billing answers unpaid; its exit dialog is taken as confirmed.
+using UnityEngine;
+
 public class CmBillingAndroid
 {
 	static CmBillingAndroid m_Instance = new CmBillingAndroid();
@@ -11,8 +13,10 @@ public class CmBillingAndroid
 		}
 	}
 
+	// The SDK's exit dialog, then the game quits.
 	public void ExitWithUI()
 	{
-		throw new System.NotImplementedException("[data]");
+		Debug.Log("[CmBilling] exit dialog");
+		Application.Quit();
 	}
 }

@@ -1,18 +1,28 @@
 // Stand-in for the app store billing component (found by name on the AppStore object): billing answers unpaid.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class IAppStore : MonoBehaviour
 {
+	// The store's price text by product id, as the store sent them; none unless a scene sets them.
+	public Dictionary<string, string> m_mapPriceInfo = new Dictionary<string, string>();
+	// The currency of the store's country.
+	public string m_sCurrencySymbol = "$";
+
 	public bool GetPriceInfo(string productId, ref string price)
 	{
-		throw new System.NotImplementedException("[data]");
+		string text;
+		if (!m_mapPriceInfo.TryGetValue(productId, out text))
+			return false;
+		price = text;
+		return true;
 	}
 
 	public string CurrencySymbol
 	{
 		get
 		{
-			throw new System.NotImplementedException("[data]");
+			return m_sCurrencySymbol;
 		}
 	}
 }

@@ -1,4 +1,6 @@
-// Stand-in for the T store in-app billing SDK (Korean operator): billing answers unpaid.
+// Stand-in for the T store in-app billing SDK (Korean operator): billing answers unpaid; calls are printed.
+using UnityEngine;
+
 public class TStoreIAP
 {
 	static TStoreIAP m_Instance = new TStoreIAP();
@@ -11,8 +13,9 @@ public class TStoreIAP
 		}
 	}
 
+	// Binds the SDK to the current page's activity.
 	public void InitActivity()
 	{
-		throw new System.NotImplementedException("[data]");
+		Debug.Log("[TStore] init activity");
 	}
 }

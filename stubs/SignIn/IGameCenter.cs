@@ -10,4 +10,9 @@ public class IGameCenter
 			return m_Instance;
 		}
 	}
+
+	// The device's account, and whether it is signed in (a run signs in through StartAuthorize).
+	public string m_sPlayerID = "G:1000001";
+	public string m_sPlayerAlias = "Placeholder Knight";
+	public bool m_bLoggedIn;
 }

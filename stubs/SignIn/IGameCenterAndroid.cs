@@ -1,8 +1,14 @@
-// Stand-in for the Android game-center sign-in SDK (OpenFeint).
+// Stand-in for the Android game-center sign-in SDK (OpenFeint): authorizing signs the device's account in at once.
+using UnityEngine;
+
 public class IGameCenterAndroid : IGameCenter
 {
+	// Signs in and keeps the account's id and name as the device's CurrentPlayer / CurrentPlayerName.
 	public void StartAuthorize()
 	{
-		throw new System.NotImplementedException("[data]");
+		m_bLoggedIn = true;
+		MPlayerPrefab.SetStringUnique("CurrentPlayer", m_sPlayerID);
+		MPlayerPrefab.SetStringUnique("CurrentPlayerName", m_sPlayerAlias);
+		Debug.Log("[GameCenter] signed in as " + m_sPlayerAlias);
 	}
 }

@@ -69,7 +69,7 @@ namespace UnityEngine
 		{
 			Type type;
 			if (!JavaClasses.TryGetValue(className, out type))
-				throw new NotImplementedException("[samples] java class " + className);
+				throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
 			return type;
 		}
 
@@ -90,7 +90,7 @@ namespace UnityEngine
 			PropertyInfo property = m_pClass.GetProperty(fieldName, flags);
 			if (property != null)
 				return property.GetValue(target);
-			throw new NotImplementedException("[samples] java field " + m_sClassName + "." + fieldName);
+			throw new AndroidJavaException("java.lang.NoSuchFieldError: " + m_sClassName + "." + fieldName);
 		}
 
 		// The member of that name whose parameters take the arguments.
@@ -113,7 +113,7 @@ namespace UnityEngine
 				if (bFits)
 					return member;
 			}
-			throw new NotImplementedException("[samples] java method " + m_sClassName + "." + name);
+			throw new AndroidJavaException("java.lang.NoSuchMethodError: " + m_sClassName + "." + name);
 		}
 
 		// Exceptions of the Java side reach the caller as they were thrown.
@@ -162,6 +162,14 @@ namespace UnityEngine
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string className) : base(className, FindClass(className), null)
+		{
+		}
+	}
+
+	// A Java exception (a missing class, field or method too) reaching the C# caller.
+	public sealed class AndroidJavaException : Exception
+	{
+		public AndroidJavaException(string message) : base(message)
 		{
 		}
 	}

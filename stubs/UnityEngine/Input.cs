@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input, axes and buttons set by the host, a queued tap as mouse click and touch.
+// Stand-in for the Unity engine: Input, axes and buttons set by the host, a queued tap as mouse click and touch, a held touch.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,6 +10,8 @@ namespace UnityEngine
 		private static bool s_bMouseDown;
 		private static Vector3 s_MousePosition = Vector3.zero;
 		private static Touch[] s_Touches = new Touch[0];
+		private static Vector2? s_HeldTouch;
+		private static Vector2? s_LastHeldTouch;
 
 		// Host side: an axis value (Horizontal, Vertical), held until changed.
 		public static void SetAxis(string axisName, float value)
@@ -21,6 +23,13 @@ namespace UnityEngine
 		public static void SetButton(string buttonName, bool pressed)
 		{
 			s_Buttons[buttonName] = pressed;
+		}
+
+		// Host side: a finger held at a screen point (top-left origin) from the next frame on, moved by
+		// later calls and lifted by null; it is touch 0, began, moved or stationary, then ended.
+		public static void SetTouch(Vector2? point)
+		{
+			s_HeldTouch = point;
 		}
 
 		public static float GetAxis(string axisName)
@@ -81,6 +90,20 @@ namespace UnityEngine
 				t.m_Phase = TouchPhase.Began;
 				s_Touches = new Touch[] { t };
 			}
+			else if (s_HeldTouch.HasValue || s_LastHeldTouch.HasValue)
+			{
+				Vector2 at = s_HeldTouch ?? s_LastHeldTouch.Value;
+				Touch t = new Touch();
+				t.m_Position = new Vector2(at.x, Screen.height - at.y);
+				if (!s_HeldTouch.HasValue)
+					t.m_Phase = TouchPhase.Ended;
+				else if (!s_LastHeldTouch.HasValue)
+					t.m_Phase = TouchPhase.Began;
+				else
+					t.m_Phase = at == s_LastHeldTouch.Value ? TouchPhase.Stationary : TouchPhase.Moved;
+				s_Touches = new Touch[] { t };
+			}
+			s_LastHeldTouch = s_HeldTouch;
 		}
 
 		internal static void ResetState()
@@ -90,6 +113,8 @@ namespace UnityEngine
 			s_bMouseDown = false;
 			s_MousePosition = Vector3.zero;
 			s_Touches = new Touch[0];
+			s_HeldTouch = null;
+			s_LastHeldTouch = null;
 		}
 	}
 

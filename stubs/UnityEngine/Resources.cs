@@ -97,7 +97,7 @@ namespace UnityEngine
 			return slash < 0 ? path : path.Substring(slash + 1);
 		}
 
-		// Blank art: a typed load of a texture, material, audio clip or GameObject; an untyped load gives a 64x64 texture.
+		// Blank art: a typed load of a texture, material, audio clip, mesh or GameObject; an untyped load gives a 64x64 texture.
 		private static Object Placeholder(string path, Type type)
 		{
 			Object blank;
@@ -105,6 +105,8 @@ namespace UnityEngine
 				blank = new Texture2D(64, 64);
 			else if (type == typeof(GameObject))
 				blank = new GameObject(true);
+			else if (type == typeof(Mesh))
+				blank = new Mesh();
 			else if (typeof(Material).IsAssignableFrom(type) || typeof(AudioClip).IsAssignableFrom(type))
 				blank = (Object)Activator.CreateInstance(type, true);
 			else

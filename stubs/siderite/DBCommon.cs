@@ -1,11 +1,6 @@
 // Stand-in for the DB client library (siderite): the network state.
 public static class DBCommon
 {
-	public static bool IsConnectedToInternet
-	{
-		get
-		{
-			throw new System.NotImplementedException("[data]");
-		}
-	}
+	// The game server stand-in runs in this process, so the network is there; a run may set false to play offline.
+	public static bool IsConnectedToInternet = true;
 }
