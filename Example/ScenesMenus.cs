@@ -117,9 +117,12 @@ public static partial class Scenes
 	static void AchievementViewPage()
 	{
 		List<int> numbers = MenusArgs();
-		bool bReady = CommonData.ReadyToUse;
+		bool bReady = CommonData.ReadyToUse;		// the tables, which the player loads against
 		if (numbers.Count > 1)
+		{
 			MPlayerPrefab.SetInt("Achievement" + numbers[0], numbers[1]);
+			MPlayerPrefab.Save();
+		}
 
 		CMainPlayer pc = Make("MainPlayer").AddComponent<CMainPlayer>();
 		pc.LoadData();

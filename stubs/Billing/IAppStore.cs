@@ -18,6 +18,14 @@ public class IAppStore : MonoBehaviour
 		return true;
 	}
 
+	// A purchase of the product: printed and recorded for the host; billing answers unpaid, so nothing is bought.
+	public void BuyProduct(string productId)
+	{
+		string line = "[AppStore] purchase " + productId + ": unpaid";
+		EngineHost.Events.Add(line);
+		System.Console.WriteLine(line);
+	}
+
 	public string CurrencySymbol
 	{
 		get

@@ -134,9 +134,11 @@ public static class GameServer
 		return rs;
 	}
 
-	// Adds or updates the player's PvP row.
+	// Adds or updates the player's PvP row; a device offline (DBCommon) reaches no server.
 	public static void UpdatePvpPlayer(string sUID, string sName, int iLevel, int[] iEquipID, int iKills)
 	{
+		if (!DBCommon.IsConnectedToInternet)
+			return;
 		CPlayer player = FindPlayer(sUID);
 		if (player == null)
 		{
@@ -149,13 +151,13 @@ public static class GameServer
 		player.m_iKills = iKills;
 	}
 
-	// The player's row (see PlayerRow); none for an unknown player.
+	// The player's row (see PlayerRow); none for an unknown player or from a device offline.
 	public static DBResultSet GetPvpPlayer(string sUID)
 	{
 		DBResultSet rs = new DBResultSet();
 		rs.AddResult(16);
 		CPlayer player = FindPlayer(sUID);
-		if (player != null)
+		if (player != null && DBCommon.IsConnectedToInternet)
 			rs.AddRow(PlayerRow(player));
 		return rs;
 	}
