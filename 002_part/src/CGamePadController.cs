@@ -1,5 +1,7 @@
 using UnityEngine;
 
+// The game pad: its stick and d-pad and its buttons. No pad is ever connected on this machine, so the stick and the
+// d-pad stay at rest and no button is pressed.
 public class CGamePadController : MonoBehaviour
 {
 	public static Vector2 stick = Vector2.zero;
@@ -7,56 +9,57 @@ public class CGamePadController : MonoBehaviour
 
 	public void Init()
 	{
-		throw new System.NotImplementedException("[battle]");
+		stick = Vector2.zero;
+		dPad = Vector2.zero;
 	}
 
 	public bool IsJoystickConnect()
 	{
-		throw new System.NotImplementedException("[battle]");
+		return false;
 	}
 
 	public bool StartPress()
 	{
-		throw new System.NotImplementedException("[battle]");
+		return false;
 	}
 
 	public bool TestPress()
 	{
-		throw new System.NotImplementedException("[battle]");
+		return false;
 	}
 
 	public bool AtkPress()
 	{
-		throw new System.NotImplementedException("[battle]");
+		return false;
 	}
 
 	public bool SkillPress()
 	{
-		throw new System.NotImplementedException("[battle]");
+		return false;
 	}
 
 	public bool KnightPress()
 	{
-		throw new System.NotImplementedException("[battle]");
+		return false;
 	}
 
 	public bool ChangePress()
 	{
-		throw new System.NotImplementedException("[battle]");
+		return false;
 	}
 
 	public bool DrinkRedPotion()
 	{
-		throw new System.NotImplementedException("[battle]");
+		return false;
 	}
 
 	public bool DrinkKnightPotion()
 	{
-		throw new System.NotImplementedException("[battle]");
+		return false;
 	}
 
 	public bool DrinkSkillPotion()
 	{
-		throw new System.NotImplementedException("[battle]");
+		return false;
 	}
 }

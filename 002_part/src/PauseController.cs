@@ -1,12 +1,16 @@
 using UnityEngine;
 
+// Whether the battle is paused: the whole game while time stands still, the player's input while the fighting shop
+// is open.
 public class PauseController : MonoBehaviour
 {
+	public GameObject m_pShop = null;	// the fighting shop
+
 	public bool IsPauseGame
 	{
 		get
 		{
-			throw new System.NotImplementedException("[battle]");
+			return Time.timeScale == 0f;
 		}
 	}
 
@@ -14,7 +18,7 @@ public class PauseController : MonoBehaviour
 	{
 		get
 		{
-			throw new System.NotImplementedException("[battle]");
+			return m_pShop != null && m_pShop.activeSelf;
 		}
 	}
 }

@@ -1,0 +1,90 @@
+// The example host's battle scene: the saved player's fighter, the battle HUD, the following camera and the field.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// `ZenFighting [KEY=VALUE...]`: the battle the PvP page loads (the level by the Selected_Level pref); each
+	// KEY=VALUE argument (a number) sets that pref of the saved game first (e.g. PC_Lv=9, PC_Item_50201=1). The saved
+	// player fights on foot at the field's centre facing +z, moved by the axes; the HUD's buttons: attack (900,640),
+	// skill (958,513), knight (772,699), shop (940,50). The horse's rush breaks the barrels (bsobj) at (0,0,2), (-2,0,2).
+	[Scene]
+	static void ZenFighting()
+	{
+		foreach (string arg in Args)
+		{
+			string[] pref = arg.Split('=');
+			int value;
+			if (pref.Length == 2 && int.TryParse(pref[1], out value))
+				MPlayerPrefab.SetInt(pref[0], value);
+		}
+
+		GameObject shop = Make("FightingShop");
+		shop.AddComponent<HUDShopController>();
+		Make("PlayerInfoHUD").AddComponent<HUDPlayerInfo>();
+		Make("AchievementPushToast").AddComponent<AchievementPushToast>();
+		Make("PauseController").AddComponent<PauseController>().m_pShop = shop;
+
+		GameObject cam = Make("Main Camera", "MainCamera");
+		cam.transform.position = new Vector3(0f, 6f, -5f);
+		cam.transform.rotation = Quaternion.Euler(50f, 0f, 0f);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<SmoothFollow>();
+
+		Make("PathFind").AddComponent<PathFinder>();
+		Make("Barrel 1", "bsobj").transform.position = new Vector3(0f, 0f, 2f);
+		Make("Barrel 2", "bsobj").transform.position = new Vector3(-2f, 0f, 2f);
+
+		// Before MainController, so the HUD starts (and hands out its stick) before the fighter's controller; inactive
+		// while the inspector values go in.
+		GameObject controller = Make("Controller");
+		controller.SetActive(false);
+		HUDController hud = controller.AddComponent<HUDController>();
+		hud.skin = new GUISkin();
+		hud.healthBackgroundTexture = BattleTexture("hp_bg");
+		hud.healthHpBarTexture = BattleTexture("hp_bar");
+		hud.healthExpBarTexture = BattleTexture("exp_bar");
+		hud.healthHighlightTexture = BattleTexture("hp_highlight");
+		hud.healthGlassTexture = BattleTexture("hp_glass");
+		hud.rewardSilverTexture = BattleTexture("silver");
+		hud.orzKillCountTexture = BattleTexture("kill_orz");
+		hud.totalKillCountTexture = BattleTexture("kill_total");
+		hud.pvpKillCountTexture = BattleTexture("kill_pvp");
+		hud.comboBackgroundTexture = BattleTextures("combo_bg", 5);
+		hud.comboTextTexture = BattleTexture("combo_text");
+		hud.comboNumberTexture = BattleTextures("combo_number", 10);
+		hud.comboNumberRect = new Rect[4];
+		for (int i = 0; i < 4; i++)
+			hud.comboNumberRect[i] = new Rect(-50 - 30 * i, 80, 30, 45);
+		hud.shopBtnPromptTexture = BattleTexture("shop_prompt");
+		hud.sBtnBGTexture = BattleTexture("item_btn_bg");
+		hud.bBtnBoardTexture = BattleTexture("btn_board");
+		hud.bBtnBGTexture = BattleTexture("btn_bg");
+		hud.goldLightBtnTexture = BattleTextures("light_gold", 11);
+		hud.greenLightBtnTexture = BattleTextures("light_green", 11);
+		hud.orangeLightBtnTexture = BattleTextures("light_orange", 11);
+		GameObject backlight = Make("Backlight", null, controller.transform);
+		backlight.AddComponent<GUITexture>().texture = BattleTexture("backlight");
+		hud.backlightBtnTexture = backlight.guiTexture;
+		GameObject stick = (GameObject)Resources.Load("FightingHUD/Joystick", typeof(GameObject));
+		stick.guiTexture.pixelInset = new Rect(-64f, -64f, 128f, 128f);
+		hud.joystickPrefab = stick;
+		controller.SetActive(true);
+
+		Make("MainController", "main_control").AddComponent<MainController>();
+	}
+
+	static Texture2D BattleTexture(string name)
+	{
+		Texture2D texture = new Texture2D(64, 64);
+		texture.name = name;
+		return texture;
+	}
+
+	static Texture[] BattleTextures(string name, int count)
+	{
+		Texture[] textures = new Texture[count];
+		for (int i = 0; i < count; i++)
+			textures[i] = BattleTexture(name + "_" + i);
+		return textures;
+	}
+}
