@@ -171,11 +171,11 @@ public class CUIScrollMenu : MonoBehaviour
 		}
 	}
 
-	// Moves the grid by x as a drag would, without telling m_fnOnMoved.
+	// Moves the grid by x as a drag would, without telling m_fnOnMoved; it then glides back to its
+	// column unless GotoCol picks another.
 	public void UserMoveX(float x)
 	{
 		m_vPos.x = Mathf.Clamp(m_vPos.x + x, 0.0f, MaxX);
-		m_vTarget.x = m_vPos.x;
 	}
 
 	private void Update()
