@@ -4,7 +4,8 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// `ZenFighting [KEY=VALUE...]`: the battle the PvP page loads (the level by the Selected_Level pref); each
-	// KEY=VALUE argument (a number) sets that pref of the saved game first (e.g. PC_Lv=9, PC_Item_50201=1). The saved
+	// KEY=VALUE argument (a number, else text) sets that pref of the saved game first (e.g. PC_Lv=9, PC_Item_50201=1,
+	// Friend_Name=Ally for a companion); Selected_Level=10003 is the PvP battle (the PvpEnemy_* slots). The saved
 	// player fights on foot at the field's centre facing +z, moved by the axes; the HUD's buttons: attack (900,640),
 	// skill (958,513), knight (772,699), shop (940,50). The horse's rush breaks the barrels (bsobj) at (0,0,2), (-2,0,2).
 	[Scene]
@@ -16,7 +17,10 @@ public static partial class Scenes
 			int value;
 			if (pref.Length == 2 && int.TryParse(pref[1], out value))
 				MPlayerPrefab.SetInt(pref[0], value);
+			else if (pref.Length == 2)
+				MPlayerPrefab.SetString(pref[0], pref[1]);
 		}
+		MainController.pvp = MPlayerPrefab.GetInt("Selected_Level", 0) == 10003;
 
 		GameObject shop = Make("FightingShop");
 		shop.AddComponent<HUDShopController>();

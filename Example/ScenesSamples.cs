@@ -4,7 +4,8 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// An effect that emits for two seconds and is gone after four; the prototype hero (stick, fire, skill)
-	// among corpses, with the score text and the shaking camera; the knight prototype moving by the axes.
+	// among corpses, with the score text and the shaking camera; the knight prototype moving by the axes, with
+	// the prototype monsters NPC006 and NPC007 walking to it.
 	[Scene]
 	static void Samples()
 	{
@@ -44,6 +45,17 @@ public static partial class Scenes
 		GameObject knight = (GameObject)Object.Instantiate(Resources.Load("Samples/Knight", typeof(GameObject)));
 		knight.name = "Knight";
 		knight.transform.position = new Vector3(-8f, 0f, 0f);
+
+		// Two NPC006 and two NPC007 walk to knight_move, which rides with the knight (their poses from the tables).
+		Make("knight_move", null, knight.transform).transform.position = knight.transform.position;
+		bool ready = CommonData.ReadyToUse;
+		Vector3[] npcs = { new Vector3(-8f, 0f, 2f), new Vector3(-6f, 0f, 0f), new Vector3(-8f, 0f, -2f), new Vector3(-7f, 0f, 3f) };
+		for (int i = 0; i < npcs.Length; i++)
+		{
+			GameObject npc = (GameObject)Object.Instantiate(Resources.Load(i < 2 ? "Samples/NPC006" : "Samples/NPC007", typeof(GameObject)));
+			npc.name = (i < 2 ? "NPC006 " : "NPC007 ") + (i % 2 + 1);
+			npc.transform.position = npcs[i];
+		}
 	}
 
 	// The OBB downloader: argument 0 is the server it downloads from (one on this machine).

@@ -1,13 +1,30 @@
 using UnityEngine;
 
-// A consumable item button of the battle HUD, that can pop out of its place and back.
+// A consumable item button of the battle HUD: the item's icon and count on its background. The skill and knight
+// potion buttons pop out of their place (the move's from point) to the to point and back, hidden again at rest.
+// A tap calls HUDController.ItemButtonClick with the button's id, unless the button is on the move (so the tap that
+// pops it out is not taken by it as well); in prompt mode only the background shows.
 public class HUDItemButton
 {
+	private const float MOVE_TIME = 0.2f;	// seconds from one point to the other
+
+	private HUDController m_pOwner = null;
+	private int m_iID = 0;
+	private int m_iItemID = 0;
+	private int m_iCount = 0;
+	private Texture m_tBackground = null;
+	private Texture m_tIcon = null;
+	private Rect m_rPosition;
+	private Vector2 m_vFrom;
+	private Vector2 m_vTo;
+	private float m_fMove = 0f;		// 0 at from, 1 at to
+	private int m_iMoveDir = 0;		// 1 popping out, -1 going back
+
 	public float PositionX
 	{
 		get
 		{
-			throw new System.NotImplementedException("[hud]");
+			return m_rPosition.x;
 		}
 	}
 
@@ -15,7 +32,7 @@ public class HUDItemButton
 	{
 		get
 		{
-			throw new System.NotImplementedException("[hud]");
+			return m_rPosition.y;
 		}
 	}
 
@@ -23,86 +40,95 @@ public class HUDItemButton
 	{
 		get
 		{
-			throw new System.NotImplementedException("[hud]");
+			return m_rPosition;
 		}
 	}
 
-	public bool Visible
-	{
-		get
-		{
-			throw new System.NotImplementedException("[hud]");
-		}
-		set
-		{
-			throw new System.NotImplementedException("[hud]");
-		}
-	}
+	public bool Visible { get; set; } = true;
 
-	public bool PromptMode
-	{
-		get
-		{
-			throw new System.NotImplementedException("[hud]");
-		}
-		set
-		{
-			throw new System.NotImplementedException("[hud]");
-		}
-	}
+	public bool PromptMode { get; set; }
 
 	public void Init(HUDController owner, int id, int item_id, Texture background)
 	{
-		throw new System.NotImplementedException("[hud]");
+		m_pOwner = owner;
+		m_iID = id;
+		m_tBackground = background;
+		SetItem(item_id, 0);
 	}
 
 	public void Release()
 	{
-		throw new System.NotImplementedException("[hud]");
+		m_pOwner = null;
+		m_tBackground = null;
+		m_tIcon = null;
 	}
 
+	// The icon comes from the item table; an unknown id shows none.
 	public void SetItem(int item_id, int count)
 	{
-		throw new System.NotImplementedException("[hud]");
+		m_iItemID = item_id;
+		m_tIcon = null;
+		if (CommonData.m_pItemTable.m_mapEntry.ContainsKey(item_id))
+			m_tIcon = (Texture)Resources.Load(CommonData.m_pItemTable.m_mapEntry[item_id].m_sIcon, typeof(Texture2D));
+		SetItemNumber(count);
 	}
 
 	public void SetItemNumber(int count)
 	{
-		throw new System.NotImplementedException("[hud]");
+		m_iCount = count;
 	}
 
 	public int GetItemID()
 	{
-		throw new System.NotImplementedException("[hud]");
+		return m_iItemID;
 	}
 
 	public void SetPosition(float x, float y)
 	{
-		throw new System.NotImplementedException("[hud]");
+		m_rPosition = new Rect(x, y, m_tBackground.width, m_tBackground.height);
 	}
 
 	public void SetMovePosition(Vector2 from, Vector2 to)
 	{
-		throw new System.NotImplementedException("[hud]");
+		m_vFrom = from;
+		m_vTo = to;
 	}
 
 	public void PopMoveButton()
 	{
-		throw new System.NotImplementedException("[hud]");
+		m_iMoveDir = 1;
 	}
 
 	public void HideMoveButton()
 	{
-		throw new System.NotImplementedException("[hud]");
+		m_iMoveDir = -1;
 	}
 
 	public void Update()
 	{
-		throw new System.NotImplementedException("[hud]");
+		if (m_iMoveDir == 0)
+			return;
+		m_fMove = Mathf.Clamp01(m_fMove + m_iMoveDir * Time.deltaTime / MOVE_TIME);
+		m_rPosition.x = Mathf.Lerp(m_vFrom.x, m_vTo.x, m_fMove);
+		m_rPosition.y = Mathf.Lerp(m_vFrom.y, m_vTo.y, m_fMove);
+		if (m_fMove == 0f || m_fMove == 1f)
+		{
+			if (m_fMove == 0f)
+				Visible = false;
+			m_iMoveDir = 0;
+		}
 	}
 
 	public void OnGUI()
 	{
-		throw new System.NotImplementedException("[hud]");
+		if (!Visible)
+			return;
+		GUI.DrawTexture(m_rPosition, m_tBackground);
+		if (PromptMode)
+			return;
+		GUI.DrawTexture(new Rect(m_rPosition.x + m_rPosition.width * 0.15f, m_rPosition.y + m_rPosition.height * 0.15f, m_rPosition.width * 0.7f, m_rPosition.height * 0.7f), m_tIcon);
+		GUI.Label(new Rect(m_rPosition.x, m_rPosition.yMax - 24, m_rPosition.width, 24), "x" + m_iCount, "ItemCount");
+		if (GUI.Button(m_rPosition, string.Empty, "ItemBtn") && m_iMoveDir == 0)
+			m_pOwner.ItemButtonClick(m_iID);
 	}
 }

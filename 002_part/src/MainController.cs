@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 // The battle: makes the saved player's fighter, routes each new touch to the HUD's buttons and carries out the
 // player's actions (attack, skill, mounting, weapon change, items), the combo and the gauges.
@@ -13,6 +14,15 @@ public class MainController : MonoBehaviour
 	public AIBehaviorTable pAIBehaviorTable = new AIBehaviorTable();
 	public AIStateTable pAIStateTable = new AIStateTable();
 	public AISummonTable pAISummonTable = new AISummonTable();
+
+	// The level fought (the Selected_Level pref) and its wave now fought, from 1 (0: none).
+	public int m_iLevel = 0;
+	public int m_iWave = 0;
+
+	private const int FRIEND_AI = 901;	// the companion's AI
+	private Dictionary<int, CMonsterEntry> m_mapMonster = new Dictionary<int, CMonsterEntry>();
+	private List<CLevelEntry> m_vLevel = null;	// the level's wave groups
+	private Dictionary<CCharacterAttr, int> m_mapEnemy = new Dictionary<CCharacterAttr, int>();	// the enemies alive and the silver of each
 
 	private const float COMBO_TIME = 3f;	// a combo ends this long after its last hit
 
@@ -36,8 +46,83 @@ public class MainController : MonoBehaviour
 		m_PC.SwitchSingleMode();
 		m_PC.PCModel.tag = "Player";
 
-		// [enemies]: the companion into m_pFriend (CommonData.UseFriend, not in pvp), the PvP enemy from the
-		// PvpEnemy_* prefs (pvp), and the monsters of the level MPlayerPrefab "Selected_Level" names.
+		pAITable.ParseText(_Text("ai"));
+		pAIBehaviorTable.ParseText(_Text("ai_behavior"));
+		pAIStateTable.ParseText(_Text("ai_state"));
+		pAISummonTable.ParseText(_Text("ai_summon"));
+		foreach (CMonsterEntry monster in CommonData.ParseRows<CMonsterEntry>(_Text("monster")))
+			m_mapMonster[monster.m_iID] = monster;
+		m_iLevel = MPlayerPrefab.GetInt("Selected_Level", 0);
+		m_vLevel = CommonData.ParseRows<CLevelEntry>(_Text("level")).FindAll(row => row.m_iLevel == m_iLevel);
+
+		// The companion, a saved friend, beside the player (not in PvP); then the level's first wave.
+		if (CommonData.UseFriend && !pvp && MPlayerPrefab.HasKey("Friend_Name"))
+			m_pFriend = _CreateNPC("Friend_", string.Empty, FRIEND_AI, new Vector3(1f, 0f, -1f));
+		_NextWave();
+	}
+
+	static string _Text(string name)
+	{
+		return ((TextAsset)Resources.Load(name, typeof(TextAsset))).text;
+	}
+
+	// A companion or PvP enemy from its saved keys (CNPCPlayer.LoadData), walked and fought by its AI.
+	CNPCPlayer _CreateNPC(string prefix, string suffix, int ai_id, Vector3 position)
+	{
+		CNPCPlayer npc = new GameObject(prefix + "Player" + suffix).AddComponent<CNPCPlayer>();
+		npc.LoadData(prefix, suffix);
+		npc.PCModel.name = prefix + "Model" + suffix;
+		npc.PCModel.transform.position = position;
+		npc.PCModel.AddComponent<WalkAround>();
+		npc.PCModel.AddComponent<NPCAI>().Init(ai_id);
+		return npc;
+	}
+
+	// The level's next wave: its monsters round the player, its PvP enemies (from the PvpEnemy_*_<slot> prefs) ahead.
+	void _NextWave()
+	{
+		m_iWave++;
+		_ShowWave();
+		foreach (CLevelEntry row in m_vLevel)
+		{
+			if (row.m_iWave != m_iWave)
+				continue;
+			if (row.m_iPvpSlot > 0)
+				m_mapEnemy[_CreateNPC("PvpEnemy_", "_" + row.m_iPvpSlot, row.m_iAI, GetMainPC().transform.position + new Vector3(0f, 0f, 3f)).PCModel.GetComponent<CCharacterAttr>()] = 0;
+			else
+				SummonMonster(row.m_iMonsterID, row.m_iAI, row.m_iNumber, Vector3.zero);
+		}
+		Debug.Log("[Battle] level " + m_iLevel + " wave " + m_iWave + ": " + m_mapEnemy.Count + " enemies");
+	}
+
+	// An enemy dead (or gone) is a kill: its silver to the player and the HUD, into Record_Total_Kill, and
+	// Record_PvP_Kill in PvP or Record_Orz_Kill in the Orz arena (level 10002 not continued). The wave's enemies all
+	// killed, the next wave comes while the level has one.
+	void _CheckWave()
+	{
+		foreach (CCharacterAttr enemy in new List<CCharacterAttr>(m_mapEnemy.Keys))
+		{
+			if (enemy && enemy.HP > 0)
+				continue;
+			int silver = m_mapEnemy[enemy];
+			m_mapEnemy.Remove(enemy);
+			_AddRecord("Record_Total_Kill");
+			if (pvp)
+				_AddRecord("Record_PvP_Kill");
+			else if (m_iLevel == 10002 && MPlayerPrefab.GetInt("Selected_Continue", 0) == 0)
+				_AddRecord("Record_Orz_Kill");
+			Debug.Log("[Battle] " + enemy.name + " killed, silver " + silver);
+			m_PC.AddGameMoney(silver);
+			if (m_pHUD)
+				m_pHUD.AddSilver(silver);
+		}
+		if (m_mapEnemy.Count == 0 && m_vLevel.Exists(row => row.m_iWave == m_iWave + 1))
+			_NextWave();
+	}
+
+	static void _AddRecord(string key)
+	{
+		MPlayerPrefab.SetInt(key, MPlayerPrefab.GetInt(key, 0) + 1);
 	}
 
 	void Start()
@@ -50,12 +135,46 @@ public class MainController : MonoBehaviour
 			m_pPause = obj.GetComponent<PauseController>();
 		_FollowMainPC();
 
-		// [hud]: the HUD's wave number, silver and reward rate.
+		// The HUD: the wave, no silver yet, and the silver bonus of the game server's event for this battle (again
+		// when ServerActionChecker's answer comes).
+		_ShowWave();
+		if (m_pHUD)
+		{
+			m_pHUD.SetReward(0, _SilverBonus());
+			ServerActionChecker.Instance.fnCallback = delegate(bool active)
+			{
+				if (m_pHUD)
+					m_pHUD.SetRewardRate(_SilverBonus() * 100 - 100);
+			};
+		}
+	}
+
+	// The HUD's wave label: the onslaught (in PvP the opponent's, else the story's saved one), the wave fought and the
+	// arena star.
+	void _ShowWave()
+	{
+		if (m_pHUD)
+			m_pHUD.SetWaveNumber(pvp ? PvpPage.targetOnslaught : MPlayerPrefab.GetInt("Level_1_Onslaught", 1), m_iWave, !pvp && m_iLevel >= 10002);
+	}
+
+	// The silver multiplier of the server's event for the battle's kind (1 without one): PvP, the second arena (level
+	// 10002, Arena02), the other arenas, or the story (Camelot).
+	float _SilverBonus()
+	{
+		ServerActionChecker checker = ServerActionChecker.Instance;
+		if (pvp)
+			return checker.Use_Pvp_Silver_Bonus ? checker.Pvp_Silver_Bonus : 1f;
+		if (m_iLevel == 10002)
+			return checker.Use_Arena02_Silver_Bonus ? checker.Arena02_Silver_Bonus : 1f;
+		if (m_iLevel > 10002)
+			return checker.Use_Arena_Silver_Bonus ? checker.Arena_Silver_Bonus : 1f;
+		return checker.Use_Camelot_Silver_Bonus ? checker.Camelot_Silver_Bonus : 1f;
 	}
 
 	void Update()
 	{
 		_CheckTouch();
+		_CheckWave();
 
 		// Mounted, the knight gauge runs down; empty, the player gets off the horse.
 		if (m_PC.IsKnightMode)
@@ -85,8 +204,8 @@ public class MainController : MonoBehaviour
 		}
 	}
 
-	// Each touch that begins this frame goes to the HUD button under it. The shop button (8) is the HUD's own
-	// GUI button and the stick's area (10) the Joystick's.
+	// Each touch that begins this frame goes to the HUD button under it. The item buttons (4-6) and the shop button (8)
+	// are the HUD's own GUI buttons and the stick's area (10) the Joystick's.
 	void _CheckTouch()
 	{
 		if (!m_pHUD)
@@ -100,9 +219,6 @@ public class MainController : MonoBehaviour
 			case 1: m_pHUD.OnAttackBtnClick(); break;
 			case 2: m_pHUD.OnSkillBtnClick(); break;
 			case 3: m_pHUD.OnKnightBtnClick(); break;
-			case 4: m_pHUD.OnHealthItemBtnClick(); break;
-			case 5: m_pHUD.OnSkillItemBtnClick(); break;
-			case 6: m_pHUD.OnKnightItemBtnClick(); break;
 			case 7: m_pHUD.OnChangeBtnClick(); break;
 			}
 		}
@@ -184,6 +300,8 @@ public class MainController : MonoBehaviour
 		}
 		GetMainPC().tag = "Player";
 		_FollowMainPC();
+		foreach (CCharacterAttr enemy in m_mapEnemy.Keys)
+			enemy.SendMessage("RelockTarget", SendMessageOptions.DontRequireReceiver);
 		if (m_pHUD)
 			m_pHUD.PlayerSwitchMode();
 	}
@@ -237,8 +355,27 @@ public class MainController : MonoBehaviour
 		CommonData.LoadScene("LoadingPage");
 	}
 
+	// number monsters of the monster table's kind, each started with the AI: within 1 of position, or on a ring 3 round
+	// the player when it is zero.
 	public void SummonMonster(int monster_id, int ai_id, int number, Vector3 position)
 	{
-		throw new System.NotImplementedException("[enemies]");
+		CMonsterEntry monster = m_mapMonster[monster_id];
+		for (int i = 0; i != number; ++i)
+		{
+			GameObject obj = (GameObject)Instantiate(Resources.Load(monster.m_sPrefab, typeof(GameObject)));
+			if (position == Vector3.zero)
+				obj.transform.position = GetMainPC().transform.position + Quaternion.Euler(0f, 360f * i / number, 0f) * new Vector3(0f, 0f, 3f);
+			else
+				obj.transform.position = position + new Vector3(Random.Range(-1f, 1f), 0f, Random.Range(-1f, 1f));
+			CCharacterAttr attr = obj.GetComponent<CCharacterAttr>();
+			attr.m_Attr = new int[GlobeVar.ROLE_TOTAL_PROPERTY_NUM];
+			monster.m_Attr.CopyTo(attr.m_Attr, 0);
+			attr.m_fMonsterMoveScale = monster.m_fMoveScale;
+			attr.m_fMonsterAttackRangeScale = monster.m_fAttackRangeScale;
+			NPCAI ai = obj.GetComponent<NPCAI>();
+			if (ai)
+				ai.Init(ai_id);
+			m_mapEnemy[attr] = monster.m_iSilver;
+		}
 	}
 }

@@ -61,7 +61,7 @@ internal class NPC006Animation : MonoBehaviour {
 		animationState.layer = 1;
 		animationState.enabled = false;
 		animationState.wrapMode = WrapMode.Once;
-		AnimationState animationState2 = base.animation[anim_atk_01];
+		AnimationState animationState2 = base.animation[anim_atk_02];
 		animationState2.layer = 1;
 		animationState2.enabled = false;
 		animationState2.wrapMode = WrapMode.Once;

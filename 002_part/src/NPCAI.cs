@@ -208,8 +208,8 @@ public class NPCAI : MonoBehaviour
     //根据条件更新改变AI状态
     private void _UpdateAIState()
     {
-        // As written, this returns unless the character is both a monster and a PvP enemy.
-        if (vAIStateChange.Count == 0 || !pAttr.IsMonster || !pAttr.IsPvpEnemy)
+        // States change a monster's walk and attack speed, so only monsters go on.
+        if (vAIStateChange.Count == 0 || !pAttr.IsMonster)
         {
             return;
         }

@@ -1,25 +1,22 @@
 using UnityEngine;
 
-// The monster's walk toward its target.
-public class NPCWalkAround : MonoBehaviour
+// The monster's walk (WalkAround) at its table speed, which AI states scale; held while its NPCAnimation is dead,
+// attacking, hurt or entering.
+public class NPCWalkAround : WalkAround
 {
-	public void ChangeTarget(GameObject target)
+	void Start()
 	{
-		throw new System.NotImplementedException("[enemies]");
-	}
-
-	public void FayAwayTarget(float distance)
-	{
-		throw new System.NotImplementedException("[enemies]");
-	}
-
-	public void SetAttackRange(float range)
-	{
-		throw new System.NotImplementedException("[enemies]");
+		m_fSpeedScale = GetComponent<CCharacterAttr>().MonsterMoveScale;
 	}
 
 	public void UpdateRealSpeed(float scale)
 	{
-		throw new System.NotImplementedException("[enemies]");
+		m_fSpeedScale = scale;
+	}
+
+	protected override bool CanWalk()
+	{
+		NPCAnimation anim = GetComponent<NPCAnimation>();
+		return !anim.Dead && anim.lastAtk == null && anim.lastHit == null && !anim.IsOnStage;
 	}
 }
