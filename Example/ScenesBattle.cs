@@ -7,12 +7,14 @@ public static partial class Scenes
 	// KEY=VALUE argument (a number, else text) sets that pref of the saved game first (e.g. PC_Lv=9, PC_Item_50201=1,
 	// Friend_Name=Ally for a companion); Selected_Level=10003 is the PvP battle (the PvpEnemy_* slots). The saved
 	// player fights on foot at the field's centre facing +z, moved by the axes; the HUD's buttons: attack (900,640),
-	// skill (958,513), knight (772,699), shop (940,50). The horse's rush breaks the barrels (bsobj) at (0,0,2), (-2,0,2).
+	// skill (958,513), knight (772,699), shop (940,50); `levelup` runs Testing.PlayLevelUp once the battle has started. The horse's rush breaks the barrels (bsobj) at (0,0,2), (-2,0,2).
 	[Scene]
 	static void ZenFighting()
 	{
 		foreach (string arg in Args)
 		{
+			if (arg == "levelup")
+				Make("LevelUp").AddComponent<LevelUpOnStart>();
 			string[] pref = arg.Split('=');
 			int value;
 			if (pref.Length == 2 && int.TryParse(pref[1], out value))
@@ -90,5 +92,14 @@ public static partial class Scenes
 		for (int i = 0; i < count; i++)
 			textures[i] = BattleTexture(name + "_" + i);
 		return textures;
+	}
+}
+
+// The host's object for `ZenFighting levelup`: no scene of the game calls Testing.PlayLevelUp, so the host does, once.
+public class LevelUpOnStart : MonoBehaviour
+{
+	void Start()
+	{
+		Testing.PlayLevelUp();
 	}
 }
