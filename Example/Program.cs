@@ -1,5 +1,6 @@
 // The example host: builds a scene on the engine stand-in and plays it frame by frame, reading commands from standard input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -92,7 +93,15 @@ public static class Program
 			if (c is Transform)
 				continue;
 			sb.Append(' ').Append(c.GetType().Name);
-			if (c is ParticleEmitter)
+			if (c is Animation)
+			{
+				List<string> playing = new List<string>();
+				foreach (AnimationState state in (Animation)c)
+					if (state.enabled)
+						playing.Add(state.name);
+				sb.Append('(').Append(string.Join(", ", playing)).Append(')');
+			}
+			else if (c is ParticleEmitter)
 				sb.Append(((ParticleEmitter)c).emit ? "(emitting)" : "(stopped)");
 			else if (c is Behaviour && !((Behaviour)c).enabled)
 				sb.Append("(disabled)");

@@ -23,6 +23,8 @@ public static partial class Scenes
 		EngineHost.Reset();
 		EngineHost.SceneBuilder = Build;
 		EngineHost.LoadScene(name);
+		// Scenes the game loads later get no arguments.
+		Args = new string[0];
 	}
 
 	static void Build(string name)

@@ -1,20 +1,23 @@
 // The example host's PvP page: the player's entry, the two lists and the reward tiers from the game server stand-in.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
 {
-	// `PvpPage [UID [NAME]] [offline]`: UID and NAME are saved as the PvP id and name first (pvp-0000 is a seeded
-	// player with no free attempts and a reward waiting); `offline` leaves the server unreached. Without a name
-	// the rename dialog asks for one (text field (312,404)-(712,444), OK (282,504)-(482,554), Cancel (542,504)-(742,554)).
+	// `PvpPage [UID [NAME]] [PC_KEY=N...] [offline]`: UID and NAME are saved as the PvP id and name first (pvp-0000
+	// is a seeded player with no free attempts and a reward waiting), a PC_ key as a saved-game pref (PC_Gold=60
+	// diamonds); `offline` leaves the server unreached. Without a name the rename dialog asks for one (text field (312,404)-(712,444), OK (282,504)-(482,554), Cancel (542,504)-(742,554)).
 	// Own entry (28,126)-(468,222); tabs (520,50) 160x60 each: rewards, near rank, top ten; list rows (520,120)
 	// 440x96 every 112; challenge or claim (27,603)-(469,673); the viewers show the picked gear at the left.
 	[Scene]
 	static void PvpPage()
 	{
-		string[] saved = System.Array.FindAll(Args, a => a != "offline");
-		DBCommon.IsConnectedToInternet = saved.Length == Args.Length;
+		string[] saved = System.Array.FindAll(Args, a => a != "offline" && !a.StartsWith("PC_"));
+		DBCommon.IsConnectedToInternet = System.Array.IndexOf(Args, "offline") < 0;
 		for (int i = 0; i < saved.Length && i < 2; i++)
 			MPlayerPrefab.SetString(i == 0 ? "PvP_UID" : "PvP_Name", saved[i]);
+		foreach (string[] kv in System.Array.FindAll(Args, a => a.StartsWith("PC_")).Select(a => a.Split('=')))
+			MPlayerPrefab.SetInt(kv[0], int.Parse(kv[1]));
 
 		GUISkin skin = new GUISkin();
 		ArenaGUITexture("_BG", new Rect(0, 0, 1024, 768));

@@ -120,6 +120,21 @@ public class PlayerTests
 		Assert.Equal("sword_01", RiderParts(pc).Last());
 	}
 
+	// Equipping the sub weapon (as the store's Equip button does) swaps the two weapons instead of wearing it twice;
+	// gear taken off stays owned, the starting gear that was never bought too.
+	[Fact]
+	public void EquippingSwapsTheSubWeaponAndKeepsTheGearTakenOff()
+	{
+		CMainPlayer pc = StartArena("1");
+		pc.EquipItem(20201);
+		Assert.Equal((20201, 20101), (pc.m_iEquipID[GlobeVar.EQUIP_PART_ITEM_TYPE_WEAPON_1], pc.m_iEquipID[GlobeVar.EQUIP_PART_ITEM_TYPE_WEAPON_2]));
+		Assert.Equal("spear_01", RiderParts(pc).Last());
+
+		pc.EquipItem(20401);
+		pc.EquipItem(30002);
+		Assert.True(pc.HaveItem(20201) && pc.HaveItem(30001));
+	}
+
 	// SetHP may reach 0, AddHP never goes below 1; both stop at MaxHP. The gauges stop at 0 and their maximum,
 	// and expose the whole part of the value only after an Add.
 	[Fact]

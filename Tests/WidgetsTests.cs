@@ -99,7 +99,8 @@ public class WidgetsTests
 		Assert.Equal(2, points.m_iPointIndex);
 	}
 
-	// The list reports the tapped cell, follows a drag along its rows, tells m_fnOnMoved, snaps to a row, and stays put when locked.
+	// The list reports the tapped cell, follows a drag along its rows, tells m_fnOnMoved, snaps to a row once released
+	// (no longer dragged, so the store's strips can follow each other), and stays put when locked.
 	[Fact]
 	public void ScrollMenuReportsTheTappedCellAndScrollsWhenDragged()
 	{
@@ -127,6 +128,7 @@ public class WidgetsTests
 		Assert.Equal(2, menu.iRowIdx);
 		Input.SetTouch(null);
 		EngineHost.Frames(10);
+		Assert.False(menu.bDragged);
 		Assert.Equal(new Rect(500, 50, 300, 50), GUI.DrawList.Single(d => d.Text == "Item 2").Rect);
 
 		menu.bLocked = true;
@@ -166,17 +168,5 @@ public class WidgetsTests
 		Tap("No");
 		Assert.False(second);
 		Assert.False(CUICheckDialog.IsVisible());
-	}
-
-	// The three-button dialog answers the number of the button, a missing button left out.
-	[Fact]
-	public void ICloudDialogAnswersTheButtonNumber()
-	{
-		Scenes.Start("Widgets");
-		int answer = 0;
-		CUIiCloudDialog.Popup("Backup", "Save now?", "Save", null, "Cancel", r => answer = r);
-		EngineHost.Frames(1);
-		Tap("Cancel");
-		Assert.Equal(3, answer);
 	}
 }

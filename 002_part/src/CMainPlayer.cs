@@ -153,8 +153,9 @@ public class CMainPlayer : CPlayer
 
 	/// <summary>
 	/// A consumable goes into the slot of its part. A weapon becomes the main weapon and is put in
-	/// hand; other gear takes its part's slot (a horse the horse slot). A built avatar is reloaded,
-	/// and the attributes are recalculated. Unknown ids and other items are ignored.
+	/// hand; other gear takes its part's slot (a horse the horse slot), and the gear taken off stays
+	/// owned. A built avatar is reloaded, and the attributes are recalculated. Unknown ids and other
+	/// items are ignored.
 	/// </summary>
 	public void EquipItem(int item_id)
 	{
@@ -169,16 +170,26 @@ public class CMainPlayer : CPlayer
 			return;
 		}
 
+		int slot;
 		if (pItem.m_iType == GlobeVar.ITEM_TYPE_WEAPON)
-			m_iEquipID[GlobeVar.EQUIP_PART_ITEM_TYPE_WEAPON_1] = item_id;
+		{
+			slot = GlobeVar.EQUIP_PART_ITEM_TYPE_WEAPON_1;
+			// Making the sub weapon the main one swaps the two, so no weapon is worn twice.
+			if (m_iEquipID[GlobeVar.EQUIP_PART_ITEM_TYPE_WEAPON_2] == item_id)
+				m_iEquipID[GlobeVar.EQUIP_PART_ITEM_TYPE_WEAPON_2] = m_iEquipID[slot];
+		}
 		else if (pItem.m_iType != GlobeVar.ITEM_TYPE_PC_EQUIP)
 			return;
 		else if (pItem.m_iPartID == GlobeVar.EQUIP_PART_ITEM_TYPE_HORSE)
-			m_iEquipID[GlobeVar.EQUIP_PART_NUM] = item_id;
+			slot = GlobeVar.EQUIP_PART_NUM;
 		else if (pItem.m_iPartID >= 0 && pItem.m_iPartID < GlobeVar.EQUIP_PART_ITEM_TYPE_HORSE)
-			m_iEquipID[pItem.m_iPartID] = item_id;
+			slot = pItem.m_iPartID;
 		else
 			return;
+		// Gear taken off stays owned: the starting gear was worn without being bought.
+		if (GetItemCount(m_iEquipID[slot]) == 0)
+			m_mapItem[m_iEquipID[slot]] = 1;
+		m_iEquipID[slot] = item_id;
 
 		m_iCurrentWeapon = m_iEquipID[GlobeVar.EQUIP_PART_ITEM_TYPE_WEAPON_1];
 		if (m_iMode != (int)GlobeVar.PC_MODE.PC_MODE_NONE)

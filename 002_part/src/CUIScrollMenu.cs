@@ -54,8 +54,8 @@ public class CUIScrollMenu : MonoBehaviour
 	private Vector2 m_vTouchStart;
 	private Vector2 m_vTouchLast;
 
-	// True from the moment a touch becomes a drag until the next touch begins, so the tap that
-	// ends a drag can be told from a plain tap.
+	// True from the moment a touch becomes a drag until the frame after the finger lifts, so the tap
+	// that ends a drag can be told from a plain tap.
 	public bool bDragged
 	{
 		get
@@ -193,6 +193,7 @@ public class CUIScrollMenu : MonoBehaviour
 		if (Input.touchCount == 0)
 		{
 			_Release();
+			m_bDragged = false;
 			return;
 		}
 		Touch touch = Input.GetTouch(0);

@@ -26,10 +26,10 @@ public class MPlayerViewer : MonoBehaviour
 		_Follow();
 	}
 
-	// The effect's material, by the item table's shop effect name.
+	// The effect's material, by the item table's shop effect (its Resources path).
 	public void SetSFXMaterial(string sfx_name)
 	{
-		m_SFXMaterial = (Material)Resources.Load("SFX/Materials/" + sfx_name, typeof(Material));
+		m_SFXMaterial = (Material)Resources.Load(sfx_name, typeof(Material));
 	}
 
 	void OnEnable()

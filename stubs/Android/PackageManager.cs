@@ -13,7 +13,6 @@ namespace android.content.pm
 		public PackageInfo getPackageInfo(string packageName, int flags)
 		{
 			PackageInfo info = new PackageInfo();
-			info.packageName = packageName;
 			info.versionCode = m_pActivity.m_iVersionCode;
 			return info;
 		}
@@ -21,7 +20,6 @@ namespace android.content.pm
 
 	public class PackageInfo
 	{
-		public string packageName;
 		public int versionCode;
 	}
 }

@@ -155,7 +155,7 @@ public static class GameServer
 	public static DBResultSet GetPvpPlayer(string sUID)
 	{
 		DBResultSet rs = new DBResultSet();
-		rs.AddResult(16);
+		rs.AddResult(17);
 		CPlayer player = FindPlayer(sUID);
 		if (player != null && DBCommon.IsConnectedToInternet)
 			rs.AddRow(PlayerRow(player));
@@ -174,10 +174,10 @@ public static class GameServer
 		int myRank = me == null ? ranked.Count + 1 : ranked.IndexOf(me) + 1;
 
 		DBResultSet rs = new DBResultSet();
-		rs.AddResult(16);
+		rs.AddResult(17);
 		foreach (CPlayer p in others.OrderBy(p => Math.Abs(ranked.IndexOf(p) + 1 - myRank)).Take(10).OrderBy(p => ranked.IndexOf(p)))
 			rs.AddRow(PlayerRow(p));
-		rs.AddResult(16);
+		rs.AddResult(17);
 		foreach (CPlayer p in others.Take(10))
 			rs.AddRow(PlayerRow(p));
 		rs.AddResult(4);

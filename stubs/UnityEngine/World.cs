@@ -561,7 +561,8 @@ namespace UnityEngine
 			return found;
 		}
 
-		// References to objects inside the cloned tree point to their clones.
+		// References to objects inside the cloned tree point to their clones; arrays, lists and dictionaries
+		// are the copy's own, not shared with the original.
 		private static void Remap(Component c, Dictionary<Object, Object> map)
 		{
 			foreach (FieldInfo f in AllFields(c.GetType()))
@@ -578,23 +579,22 @@ namespace UnityEngine
 					continue;
 				}
 				Array arr = v as Array;
-				if (arr != null && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+				if (arr != null)
 				{
-					Array copy = null;
-					for (int i = 0; i < arr.Length; i++)
+					Array copy = (Array)arr.Clone();
+					for (int i = 0; typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()) && i < arr.Length; i++)
 					{
 						Object e = arr.GetValue(i) as Object;
 						Object to;
 						if (e != null && map.TryGetValue(e, out to))
-						{
-							if (copy == null)
-								copy = (Array)arr.Clone();
 							copy.SetValue(to, i);
-						}
 					}
-					if (copy != null)
-						f.SetValue(c, copy);
+					f.SetValue(c, copy);
+					continue;
 				}
+				Type g = v.GetType().IsGenericType ? v.GetType().GetGenericTypeDefinition() : null;
+				if (g == typeof(List<>) || g == typeof(Dictionary<,>))
+					f.SetValue(c, Activator.CreateInstance(v.GetType(), v));
 			}
 		}
 
