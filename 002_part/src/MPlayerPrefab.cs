@@ -10,6 +10,7 @@ public static class MPlayerPrefab
 {
 	private const string INT_KEYS = "SaveKeys_Int";
 	private const string STRING_KEYS = "SaveKeys_String";
+	private const string BACKUP_TIME = "BackupTime";
 
 	// Keeps the key lists in step with the prefs: names whose key is gone are dropped.
 	public static void CheckInit()
@@ -47,6 +48,9 @@ public static class MPlayerPrefab
 	public static void SetString(string key, string value)
 	{
 		PlayerPrefs.SetString(key, value);
+		// The time of the last backup tells of the device's backups, not of the game they hold.
+		if (key == BACKUP_TIME)
+			return;
 		_AddKey(STRING_KEYS, key);
 		_RemoveKey(INT_KEYS, key);
 	}

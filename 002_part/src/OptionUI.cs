@@ -531,6 +531,9 @@ public class OptionUI : MonoBehaviour
 		{
 			string serverID = rs.GetFieldString(0);
 			string keylist = rs.GetFieldString(1);
+			// BackupTime is stamped for any returned row, even when the echoed data does not
+			// match.
+			MPlayerPrefab.SetString("BackupTime", System.DateTime.Now.ToString());
 			// The save only counts as successful when the server echoes back the same player id
 			// and the same key list; the reward flag is set once, while GotSaveReward_1 is absent.
 			if(serverID == MPlayerPrefab.GetStringUnique("CurrentPlayer") && keylist == MPlayerPrefab.GetKeyList())
@@ -545,9 +548,6 @@ public class OptionUI : MonoBehaviour
 			{
 				CUICheckDialog.Popup(null, CommonData.m_pUIContentTable.m_mapEntry[12037].m_Text, null, CommonData.m_pUIContentTable.m_mapEntry[12040].m_Text, null);
 			}
-			// BackupTime is stamped for any returned row, even when the echoed data does not
-			// match.
-			MPlayerPrefab.SetString("BackupTime", System.DateTime.Now.ToString());
 		}
 	}
 	
