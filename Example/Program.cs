@@ -68,7 +68,7 @@ public static class Program
 			break;
 		case "prefs":
 			foreach (var pair in PlayerPrefs.AllKeys())
-				Console.WriteLine("  " + pair.Key + " = " + pair.Value);
+				Console.WriteLine("  " + pair.Key + " = " + pair.Value.Replace("\n", " "));
 			break;
 		case "load":
 			Scenes.Start(p[1], p.Skip(2).ToArray());

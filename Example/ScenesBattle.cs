@@ -7,7 +7,8 @@ public static partial class Scenes
 	// KEY=VALUE argument (a number, else text) sets that pref of the saved game first (e.g. PC_Lv=9, PC_Item_50201=1,
 	// Friend_Name=Ally for a companion); Selected_Level=10003 is the PvP battle (the PvpEnemy_* slots). The saved
 	// player fights on foot at the field's centre facing +z, moved by the axes; the HUD's buttons: attack (900,640),
-	// skill (958,513), knight (772,699), shop (940,50); `levelup` runs Testing.PlayLevelUp once the battle has started. The horse's rush breaks the barrels (bsobj) at (0,0,2), (-2,0,2).
+	// skill (958,513), knight (772,699), shop (940,50); `levelup` runs Testing.PlayLevelUp once the battle has started,
+	// `prompt=N` sets the HUD's tutorial step N (SetPromptMode). The horse's rush breaks the barrels (bsobj) at (0,0,2), (-2,0,2).
 	[Scene]
 	static void ZenFighting()
 	{
@@ -15,9 +16,15 @@ public static partial class Scenes
 		{
 			if (arg == "levelup")
 				Make("LevelUp").AddComponent<LevelUpOnStart>();
+			if (arg.StartsWith("prompt="))
+			{
+				Make("Prompt").AddComponent<PromptOnStart>().m_iStep = int.Parse(arg.Substring(7));
+				continue;
+			}
 			string[] pref = arg.Split('=');
 			int value;
-			if (pref.Length == 2 && int.TryParse(pref[1], out value))
+			// PC_Exp is kept as text (CMainPlayer reads it with GetString).
+			if (pref.Length == 2 && pref[0] != "PC_Exp" && int.TryParse(pref[1], out value))
 				MPlayerPrefab.SetInt(pref[0], value);
 			else if (pref.Length == 2)
 				MPlayerPrefab.SetString(pref[0], pref[1]);
@@ -101,5 +108,17 @@ public class LevelUpOnStart : MonoBehaviour
 	void Start()
 	{
 		Testing.PlayLevelUp();
+	}
+}
+
+// The host's object for `ZenFighting prompt=N`: the tutorial that calls HUDController.SetPromptMode is no scene here, so
+// the host sets the step, once.
+public class PromptOnStart : MonoBehaviour
+{
+	public int m_iStep = 0;
+
+	void Start()
+	{
+		GameObject.Find("Controller").GetComponent<HUDController>().SetPromptMode(m_iStep);
 	}
 }

@@ -3,16 +3,15 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The battle scene ZenFighting, driven through MainController as the HUD's buttons drive it (the HUD is [hud]'s and
-// left out). Targets are plain corpses: a CharacterController, CCharacterAttr and a plain AnimationHandler.
+// The battle scene ZenFighting, driven through MainController as the HUD's buttons drive it. Targets are plain corpses:
+// a CharacterController, CCharacterAttr and a plain AnimationHandler.
 public class BattleTests
 {
-	// The battle (not PvP) with these prefs of the saved game (KEY=VALUE), without its HUD.
+	// The battle (not PvP) with these prefs of the saved game (KEY=VALUE).
 	static MainController Battle(params string[] prefs)
 	{
 		MainController.pvp = false;
 		Scenes.Start("ZenFighting", prefs);
-		GameObject.Find("Controller").SetActive(false);
 		return GameObject.Find("MainController").GetComponent<MainController>();
 	}
 

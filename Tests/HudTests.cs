@@ -46,20 +46,21 @@ public class HudTests : IDisposable
 		EngineHost.Frames(frames);
 	}
 
-	// Job 11: the HP bar (201 long when full) follows the damage and flashes at a quarter; level, kill count and wave;
-	// the gauge lights by tenths, gold with the backlight when full; the combo's flipbook, gone 2 s after its end; taps on
-	// attack, health item, skill and knight (gauges short: their potion buttons pop out), change, knight (full) and shop;
-	// an achievement reached shows for 3 s.
+	// Job 11: the HP bar (201 long when full) follows the damage and flashes at a quarter; the EXP bar (50 of level 1's
+	// 100); level, kill count and wave; the gauge lights by tenths, gold with the backlight when full; the combo's
+	// flipbook, gone 2 s after its end; taps on attack, health item, skill and knight (gauges short: their potion buttons
+	// pop out), change, knight (full) and shop; an achievement reached shows for 3 s.
 	[Fact]
 	public void TheHudFollowsTheBattleAndItsTapsReachTheHandlers()
 	{
-		MainController mc = Battle("PC_Item_50001=2");
+		MainController mc = Battle("PC_Item_50001=2", "PC_Exp=50");
 		CMainPlayer pc = mc.GetPlayer();
 		pc.PCModel.SendMessage("OnApplyDamage", pc.MaxHP / 2);
 		pc.AddAngreeGauge(45);
 		pc.AddKnightGauge(30);
 		EngineHost.Frames(1);
 		Assert.Equal(100.5f, Drawn("hp_bar").Value.Rect.width);
+		Assert.Equal(100.5f, Drawn("exp_bar").Value.Rect.width);
 		Assert.NotNull(Drawn("1", "label"));
 		Assert.NotNull(Drawn("x 0", "label"));
 		Assert.NotNull(Drawn("1 - 1", "label"));
