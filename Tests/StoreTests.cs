@@ -86,7 +86,7 @@ public class StoreTests : IDisposable
 		Click(330, 610);
 		Assert.True(Drawn("Buy Knight Horn with diamonds?"));
 		Assert.Equal(12, pc.m_iDiamond);
-		Click(400, 460);
+		Click(400, 530);
 		Assert.Equal(7, PlayerPrefs.GetInt("PC_Gold"));
 		Assert.Equal(5, PlayerPrefs.GetInt("PC_Item_50201"));
 
@@ -113,7 +113,7 @@ public class StoreTests : IDisposable
 		Click(330, 610);
 		Assert.True(Drawn("Buy 100 Diamonds for 1?"));
 		Assert.DoesNotContain(EngineHost.Events, e => e.StartsWith("[AppStore]"));
-		Click(400, 460);
+		Click(400, 530);
 		Assert.Contains("[AppStore] purchase AK1501: unpaid", EngineHost.Events);
 		Assert.False(pc.HaveItem(60001));
 		Assert.Equal(0, pc.m_iDiamond);

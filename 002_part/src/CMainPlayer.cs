@@ -137,6 +137,28 @@ public class CMainPlayer : CPlayer
 		return true;
 	}
 
+	// Pays in a store entry's money kind (1 silver, 2 honor, 3 diamonds); false, with nothing taken,
+	// when there is not enough or the kind is paid elsewhere.
+	public bool PayMoney(int money_type, int cost)
+	{
+		switch (money_type)
+		{
+		case 1:
+			if (m_iGameMoney < cost)
+				return false;
+			AddGameMoney(-cost);
+			return true;
+		case 2:
+			if (m_iFriendPoint < cost)
+				return false;
+			AddFriendPoint(-cost);
+			return true;
+		case 3:
+			return ExpendMoney(cost);
+		}
+		return false;
+	}
+
 	public int GetItemCount(int item_id)
 	{
 		int count;

@@ -100,25 +100,7 @@ public class HUDShopController : MonoBehaviour
 
 	void _Buy(StoreTableEntry entry)
 	{
-		int cost = (int)entry.m_fCost;
-		bool paid = false;
-		switch (entry.m_iMoneyType)
-		{
-		case 1:
-			paid = m_PC.m_iGameMoney >= cost;
-			if (paid)
-				m_PC.AddGameMoney(-cost);
-			break;
-		case 2:
-			paid = m_PC.m_iFriendPoint >= cost;
-			if (paid)
-				m_PC.AddFriendPoint(-cost);
-			break;
-		case 3:
-			paid = m_PC.ExpendMoney(cost);
-			break;
-		}
-		if (!paid)
+		if (!m_PC.PayMoney(entry.m_iMoneyType, (int)entry.m_fCost))
 		{
 			CUISystemMsg.Popup(m_iNoMoneyMsg[entry.m_iMoneyType - 1]);
 			return;

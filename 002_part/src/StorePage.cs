@@ -65,28 +65,12 @@ public class StorePage : MonoBehaviour
 	void StorePageBuyItem(int store_item_id)
 	{
 		StoreTableEntry entry = CommonData.m_pStoreTable.m_mapEntry[store_item_id];
-		int cost = (int)entry.m_fCost;
-		bool paid;
-		switch (entry.m_iMoneyType)
+		if (entry.m_iMoneyType < 1 || entry.m_iMoneyType > 3)
 		{
-		case 1:
-			paid = m_PC.m_iGameMoney >= cost;
-			if (paid)
-				m_PC.AddGameMoney(-cost);
-			break;
-		case 2:
-			paid = m_PC.m_iFriendPoint >= cost;
-			if (paid)
-				m_PC.AddFriendPoint(-cost);
-			break;
-		case 3:
-			paid = m_PC.ExpendMoney(cost);
-			break;
-		default:
 			GameObject.Find("AppStore").GetComponent<IAppStore>().BuyProduct("AK" + store_item_id);
 			return;
 		}
-		if (!paid)
+		if (!m_PC.PayMoney(entry.m_iMoneyType, (int)entry.m_fCost))
 		{
 			CUISystemMsg.Popup(m_iNoMoneyMsg[entry.m_iMoneyType - 1]);
 			return;
