@@ -244,6 +244,24 @@ public class MenusTests : IDisposable
 		Assert.Equal(9, PlayerPrefs.GetInt("PC_Lv"));
 	}
 
+	// Offline the game server answers nothing: a save and a load fail, and the login never goes through.
+	[Fact]
+	public void OfflineTheBackupAndTheLoginFail()
+	{
+		StartBackupPage();
+		DBCommon.IsConnectedToInternet = false;
+		Backup(true);
+		Assert.True(Drawn(UI(12036)));
+		Click(RowX, DialogY);
+		Backup(false);
+		Assert.True(Drawn(UI(12039)));
+
+		Scenes.Start("OptionPage", "signin", "offline");
+		K1DBRequest.Login();
+		EngineHost.Frames(2);
+		Assert.False(K1DBRequest.IsLoggedInK1Server);
+	}
+
 	// About shows the version and closes on a tap; the record dialog fills in the saved player and its
 	// OK goes on to the backup, which asks for a sign-in first.
 	[Fact]

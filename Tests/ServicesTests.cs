@@ -39,7 +39,7 @@ public class ServicesTests : IDisposable
 		Assert.False(checker.Use_Camelot_Silver_Bonus);
 	}
 
-	// A later query at a time outside every window turns the bonuses off again and the callback gets false.
+	// A later query at a time outside every window turns the bonuses off again, every multiplier back to 1, and the callback gets false.
 	[Fact]
 	public void AServerTimeOutsideEveryWindowLeavesTheBonusesOff()
 	{
@@ -53,6 +53,18 @@ public class ServicesTests : IDisposable
 		Assert.False(checker.Use_Arena_Silver_Bonus);
 		Assert.Equal(1f, checker.Arena_Silver_Bonus);
 		Assert.False(checker.Use_Pvp_Fp_Bonus);
+		Assert.Equal(1f, checker.Pvp_Silver_Bonus);
+	}
+
+	// An active row before an inactive one still makes the outcome true.
+	[Fact]
+	public void AnActiveRowBeforeAnInactiveOneIsAnEvent()
+	{
+		List<bool> outcomes = new List<bool>();
+		ServerActionChecker checker = StartChecker("2025-12-30T12:00:00", outcomes);
+		EngineHost.Frames(3);
+		Assert.Equal(new[] { true }, outcomes);
+		Assert.True(checker.Use_Camelot_Silver_Bonus);
 	}
 
 	// The query sent in the checker's Start (frame 1) is answered on frame 2, as a network reply would be.

@@ -38,6 +38,12 @@ public static class K1DBRequest
 		m_pReplies.m_vPending.Add(new KeyValuePair<float, System.Action>(Time.realtimeSinceStartup, deliver));
 	}
 
+	// While the device is offline (DBCommon) no request reaches the game server: each answers as a failed one.
+	static T Send<T>(System.Func<T> request, T failed)
+	{
+		return DBCommon.IsConnectedToInternet ? request() : failed;
+	}
+
 	static string PvpUID
 	{
 		get
@@ -49,7 +55,7 @@ public static class K1DBRequest
 	// Logs the signed-in account (CurrentPlayer) in to the game server; IsLoggedInK1Server turns true with the reply.
 	public static void Login()
 	{
-		DBResultSet rs = GameServer.Login(MPlayerPrefab.GetStringUnique("CurrentPlayer", string.Empty));
+		DBResultSet rs = Send(() => GameServer.Login(MPlayerPrefab.GetStringUnique("CurrentPlayer", string.Empty)), new DBResultSet());
 		Reply(delegate() {
 			m_bLoggedInK1Server = rs.FetchRow();
 		});
@@ -74,7 +80,7 @@ public static class K1DBRequest
 
 	public static void QueryServerAction(ResultCallback callback)
 	{
-		DBResultSet rs = GameServer.QueryServerAction();
+		DBResultSet rs = Send(() => GameServer.QueryServerAction(), new DBResultSet());
 		Reply(delegate() {
 			callback(rs);
 		});
@@ -82,7 +88,7 @@ public static class K1DBRequest
 
 	public static void GetPvpPlayer(ResultCallback callback)
 	{
-		DBResultSet rs = GameServer.GetPvpPlayer(PvpUID);
+		DBResultSet rs = Send(() => GameServer.GetPvpPlayer(PvpUID), new DBResultSet());
 		Reply(delegate() {
 			callback(rs);
 		});
@@ -90,7 +96,7 @@ public static class K1DBRequest
 
 	public static void GetPvpList(ResultCallback callback)
 	{
-		DBResultSet rs = GameServer.GetPvpList(PvpUID);
+		DBResultSet rs = Send(() => GameServer.GetPvpList(PvpUID), new DBResultSet());
 		Reply(delegate() {
 			callback(rs);
 		});
@@ -109,7 +115,8 @@ public static class K1DBRequest
 		string sent = uid + "|" + name + "|" + level + "|" + string.Join(",", player.m_iEquipID) + "|" + kills;
 		if (!IsPvpDataDirty && sent == m_sSentPvpPlayer)
 			return;
-		GameServer.UpdatePvpPlayer(uid, name, level, player.m_iEquipID, kills);
+		if (!Send(() => { GameServer.UpdatePvpPlayer(uid, name, level, player.m_iEquipID, kills); return true; }, false))
+			return;
 		m_sSentPvpPlayer = sent;
 		IsPvpDataDirty = false;
 	}
@@ -117,13 +124,13 @@ public static class K1DBRequest
 	// A challenge takes one of today's free attempts.
 	public static void UpdatePvpChallenge()
 	{
-		GameServer.UpdatePvpChallenge(PvpUID);
+		Send(() => { GameServer.UpdatePvpChallenge(PvpUID); return true; }, false);
 	}
 
 	// Claims today's PvP reward; the callback gets whether the server granted it.
 	public static void ReceivePvpReward(System.Action<bool> callback)
 	{
-		bool granted = GameServer.ReceivePvpReward(PvpUID);
+		bool granted = Send(() => GameServer.ReceivePvpReward(PvpUID), false);
 		Reply(delegate() {
 			callback(granted);
 		});
@@ -131,7 +138,7 @@ public static class K1DBRequest
 
 	public static void BackupSaveData(string id, string keylist, ResultCallback callback)
 	{
-		DBResultSet rs = GameServer.BackupSaveData(id, keylist);
+		DBResultSet rs = Send(() => GameServer.BackupSaveData(id, keylist), new DBResultSet());
 		Reply(delegate() {
 			callback(rs);
 		});
@@ -139,7 +146,7 @@ public static class K1DBRequest
 
 	public static void BackupLoadData(string id, ResultCallback callback)
 	{
-		DBResultSet rs = GameServer.BackupLoadData(id);
+		DBResultSet rs = Send(() => GameServer.BackupLoadData(id), new DBResultSet());
 		Reply(delegate() {
 			callback(rs);
 		});

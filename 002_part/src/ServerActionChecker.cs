@@ -55,7 +55,7 @@ public class ServerActionChecker : MonoBehaviour
     public float Pvp_Fp_Bonus;
     
     /// <summary>
-    /// Called after each query with whether the last fetched row covered the server's current time.
+    /// Called after each query with whether any fetched row covered the server's current time.
     /// </summary>
     public Action<bool> fnCallback;
 
@@ -83,8 +83,6 @@ public class ServerActionChecker : MonoBehaviour
         Use_Arena02_Exp_Bonus = false;
         Use_Arena02_Fp_Bonus = false;
 
-        // Pvp multipliers are not reset here, so they keep their last values until a row in the
-        // active window overwrites them.
         Use_Pvp_Silver_Bonus = Use_Pvp_Exp_Bonus = Use_Pvp_Fp_Bonus = false;
 
         Camelot_Silver_Bonus = 1f;
@@ -98,6 +96,10 @@ public class ServerActionChecker : MonoBehaviour
         Arena02_Silver_Bonus = 1f;
         Arena02_Exp_Bonus = 1f;
         Arena02_Fp_Bonus = 1f;
+
+        Pvp_Silver_Bonus = 1f;
+        Pvp_Exp_Bonus = 1f;
+        Pvp_Fp_Bonus = 1f;
     }
 
     void _QueryResult(DBResultSet rs)
@@ -148,8 +150,7 @@ public class ServerActionChecker : MonoBehaviour
             // affect the check.
             DateTime now = System.DateTime.Parse(s_day + " " + s_hour);
 
-            // Both bounds are exclusive. Each row overwrites the previous outcome, so only the
-            // last fetched row sets bSuccess; an earlier active row's values stay applied.
+            // Both bounds are exclusive. Any active row makes the outcome true.
             if (now.CompareTo(start) > 0 && now.CompareTo(end) < 0)
             {
                 _UpdateValue(Camelot_Silver_Bonus, ref this.Camelot_Silver_Bonus, ref this.Use_Camelot_Silver_Bonus);
@@ -169,10 +170,6 @@ public class ServerActionChecker : MonoBehaviour
                 _UpdateValue(Pvp_Fp_Bonus, ref this.Pvp_Fp_Bonus, ref this.Use_Pvp_Fp_Bonus);
                 
                 bSuccess = true;
-            }
-            else
-            {
-                bSuccess = false;
             }
         }
 

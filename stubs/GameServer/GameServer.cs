@@ -134,11 +134,9 @@ public static class GameServer
 		return rs;
 	}
 
-	// Adds or updates the player's PvP row; a device offline (DBCommon) reaches no server.
+	// Adds or updates the player's PvP row.
 	public static void UpdatePvpPlayer(string sUID, string sName, int iLevel, int[] iEquipID, int iKills)
 	{
-		if (!DBCommon.IsConnectedToInternet)
-			return;
 		CPlayer player = FindPlayer(sUID);
 		if (player == null)
 		{
@@ -151,13 +149,13 @@ public static class GameServer
 		player.m_iKills = iKills;
 	}
 
-	// The player's row (see PlayerRow); none for an unknown player or from a device offline.
+	// The player's row (see PlayerRow); none for an unknown player.
 	public static DBResultSet GetPvpPlayer(string sUID)
 	{
 		DBResultSet rs = new DBResultSet();
 		rs.AddResult(17);
 		CPlayer player = FindPlayer(sUID);
-		if (player != null && DBCommon.IsConnectedToInternet)
+		if (player != null)
 			rs.AddRow(PlayerRow(player));
 		return rs;
 	}
