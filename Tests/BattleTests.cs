@@ -273,8 +273,31 @@ public class BattleTests
 		Assert.True(HasEffect(model, "respown"));
 		Assert.True(Invincible(model));
 		Assert.True((bool)Member(model, "SuperCharController", "DoFire"));
+		EngineHost.QueueClick(300, 600);	// the shop opened at death closes: time goes on
 		EngineHost.Frames(100);
 		Assert.False(Invincible(model));
+	}
+
+	// AddExp: the level goes up while the EXP reaches the next level's (level 1 needs 100, level 2 300), the rest carried
+	// over, with the new level's attributes, and is saved; at the last level it goes no higher.
+	[Fact]
+	public void ExpRaisesTheLevelWithTheRestCarriedOverUpToTheLast()
+	{
+		CMainPlayer pc = Battle("PC_Exp=90").GetPlayer();
+		int maxHp = pc.MaxHP;
+		Assert.False(pc.AddExp(5));
+		Assert.True(pc.AddExp(310));
+		Assert.Equal(3, pc.LV);
+		Assert.Equal(5L, pc.lExp);
+		Assert.Equal(maxHp + 160, pc.MaxHP);
+		Assert.Equal(3, PlayerPrefs.GetInt("PC_Lv"));
+		Assert.Equal("5", PlayerPrefs.GetString("PC_Exp"));
+
+		pc = Battle("PC_Lv=49").GetPlayer();
+		Assert.True(pc.AddExp(100000000));
+		Assert.Equal(GlobeVar.CHARACTER_FINAL_LEVEL, pc.LV);
+		Assert.False(pc.AddExp(100000000));
+		Assert.Equal(GlobeVar.CHARACTER_FINAL_LEVEL, pc.LV);
 	}
 
 	// ExitGame saves the player and goes to MainPage through LoadingPage, leaving PvP.

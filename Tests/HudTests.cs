@@ -107,6 +107,7 @@ public class HudTests : IDisposable
 		Assert.True(pc.IsKnightMode);
 		Tap(940, 50, 2);
 		Assert.NotNull(Drawn("Health Potion", "label"));
+		Tap(300, 600, 2);
 
 		MPlayerPrefab.SetInt("Achievement3", 100);
 		EngineHost.Frames(1);
@@ -209,5 +210,29 @@ public class HudTests : IDisposable
 		Battle("Selected_Level=10001");
 		EngineHost.Frames(3);
 		Assert.DoesNotContain(GUI.DrawList, d => d.Text.EndsWith("%"));
+	}
+
+	// A kill pays the monster's silver and EXP times the server's bonuses (in 2030 the second arena's x2: a corpse's 5
+	// and 10 become 10 and 20), levels up past 100 EXP and plays level_up; the shop stops time while it is open.
+	[Fact]
+	public void AKillPaysTheBonusedRewardsAndTheShopPausesTheBattle()
+	{
+		GameServer.ServerTime = new DateTime(2030, 6, 1, 12, 0, 0);
+		MainController mc = Battle("Selected_Level=10002", "PC_Exp=85");
+		EngineHost.Frames(3);
+		GameObject.Find("corpse_001(Clone)").GetComponent<CCharacterAttr>().m_Attr[GlobeVar.PAR_HP] = 0;
+		EngineHost.Frames(2);
+		Assert.Equal(10, PlayerPrefs.GetInt("PC_Money"));
+		Assert.Equal(2, PlayerPrefs.GetInt("PC_Lv"));
+		Assert.Equal("5", PlayerPrefs.GetString("PC_Exp"));
+		Assert.NotNull(Drawn("2", "label"));
+		Assert.Contains(mc.GetMainPC().GetComponentsInChildren<Transform>(), t => t.name == "level_up");
+
+		CMainPlayer pc = Battle("Selected_Level=1").GetPlayer();
+		EngineHost.Frames(60);
+		Tap(940, 50, 150);
+		Assert.Equal(pc.MaxHP, pc.HP);
+		Tap(300, 600, 150);
+		Assert.True(pc.HP < pc.MaxHP);
 	}
 }

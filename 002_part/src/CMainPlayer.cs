@@ -113,6 +113,26 @@ public class CMainPlayer : CPlayer
 		MPlayerPrefab.SetInt(_Key(CCharacterAttr.ATTR.ATTR_GOLD), m_iDiamond);
 	}
 
+	/// <summary>
+	/// Each time the experience reaches the next level's (GetLvUpExp) and that level is in the table, the level goes
+	/// up with the rest carried over and the attributes of the new level. Saved with the wallet; true when the level
+	/// went up.
+	/// </summary>
+	public override bool AddExp(int values)
+	{
+		int level = LV;
+		m_lExp += values;
+		while (GetLvUpExp() > 0 && m_lExp >= GetLvUpExp() && CommonData.m_pPlayerLevelTable.m_mapEntry.ContainsKey(LV + 1))
+		{
+			m_lExp -= GetLvUpExp();
+			m_Attr[GlobeVar.PAR_LV]++;
+		}
+		if (LV != level)
+			_CalculateAttr();
+		SaveExpMoneyData();
+		return LV != level;
+	}
+
 	public void AddGameMoney(int values)
 	{
 		m_iGameMoney += values;

@@ -3,7 +3,7 @@ using UnityEngine;
 // The shop opened from the battle HUD, on the tab of a part: health, skill (anger gauge), knight gauge and revive
 // items. An item is bought with the store table's money (silver, honor or diamonds; a bundle of m_iNums) and a potion
 // equipped to its HUD button; at 0 HP a revive item brings the player back. The close and quit buttons send
-// CloseHUDShop / ExitGameHUDShop to the HUD's object.
+// CloseHUDShop / ExitGameHUDShop to the HUD's object. Time stands still while the shop is open.
 public class HUDShopController : MonoBehaviour
 {
 	private const int PART_REVIVE = 3;
@@ -21,11 +21,13 @@ public class HUDShopController : MonoBehaviour
 		m_iPart = part_id;
 		m_PC = pc;
 		m_pHUD = GameObject.Find("Controller").GetComponent<HUDController>();
+		Time.timeScale = 0f;
 	}
 
 	public void CloseHUDShop()
 	{
 		m_PC = null;
+		Time.timeScale = 1f;
 	}
 
 	void OnGUI()

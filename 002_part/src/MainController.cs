@@ -9,7 +9,7 @@ public class MainController : MonoBehaviour
 
 	public int comboValue = 0;
 
-	// The monsters' AI: [enemies] loads these tables.
+	// The monsters' AI tables, loaded in Awake.
 	public AITable pAITable = new AITable();
 	public AIBehaviorTable pAIBehaviorTable = new AIBehaviorTable();
 	public AIStateTable pAIStateTable = new AIStateTable();
@@ -22,12 +22,12 @@ public class MainController : MonoBehaviour
 	private const int FRIEND_AI = 901;	// the companion's AI
 	private Dictionary<int, CMonsterEntry> m_mapMonster = new Dictionary<int, CMonsterEntry>();
 	private List<CLevelEntry> m_vLevel = null;	// the level's wave groups
-	private Dictionary<CCharacterAttr, int> m_mapEnemy = new Dictionary<CCharacterAttr, int>();	// the enemies alive and the silver of each
+	private Dictionary<CCharacterAttr, CMonsterEntry> m_mapEnemy = new Dictionary<CCharacterAttr, CMonsterEntry>();	// the enemies alive and their monster kind (none for a PvP enemy)
 
 	private const float COMBO_TIME = 3f;	// a combo ends this long after its last hit
 
 	private CMainPlayer m_PC = null;
-	private CNPCPlayer m_pFriend = null;	// the companion: [enemies] makes it
+	private CNPCPlayer m_pFriend = null;	// the companion, when a friend is saved
 	private HUDController m_pHUD = null;
 	private PauseController m_pPause = null;
 	private float m_fComboTime = 0f;
@@ -88,14 +88,15 @@ public class MainController : MonoBehaviour
 			if (row.m_iWave != m_iWave)
 				continue;
 			if (row.m_iPvpSlot > 0)
-				m_mapEnemy[_CreateNPC("PvpEnemy_", "_" + row.m_iPvpSlot, row.m_iAI, GetMainPC().transform.position + new Vector3(0f, 0f, 3f)).PCModel.GetComponent<CCharacterAttr>()] = 0;
+				m_mapEnemy[_CreateNPC("PvpEnemy_", "_" + row.m_iPvpSlot, row.m_iAI, GetMainPC().transform.position + new Vector3(0f, 0f, 3f)).PCModel.GetComponent<CCharacterAttr>()] = null;
 			else
 				SummonMonster(row.m_iMonsterID, row.m_iAI, row.m_iNumber, Vector3.zero);
 		}
 		Debug.Log("[Battle] level " + m_iLevel + " wave " + m_iWave + ": " + m_mapEnemy.Count + " enemies");
 	}
 
-	// An enemy dead (or gone) is a kill: its silver to the player and the HUD, into Record_Total_Kill, and
+	// An enemy dead (or gone) is a kill: a monster's silver and EXP, times the server's bonuses for the battle, to the
+	// player (silver to the HUD too; a level gained plays the fighter's level_up), into Record_Total_Kill, and
 	// Record_PvP_Kill in PvP or Record_Orz_Kill in the Orz arena (level 10002 not continued). The wave's enemies all
 	// killed, the next wave comes while the level has one.
 	void _CheckWave()
@@ -104,17 +105,24 @@ public class MainController : MonoBehaviour
 		{
 			if (enemy && enemy.HP > 0)
 				continue;
-			int silver = m_mapEnemy[enemy];
+			CMonsterEntry monster = m_mapEnemy[enemy];
+			int silver = monster == null ? 0 : Mathf.RoundToInt(monster.m_iSilver * _SilverBonus());
+			int exp = monster == null ? 0 : Mathf.RoundToInt(monster.m_iExp * _ExpBonus());
 			m_mapEnemy.Remove(enemy);
 			_AddRecord("Record_Total_Kill");
 			if (pvp)
 				_AddRecord("Record_PvP_Kill");
 			else if (m_iLevel == 10002 && MPlayerPrefab.GetInt("Selected_Continue", 0) == 0)
 				_AddRecord("Record_Orz_Kill");
-			Debug.Log("[Battle] " + enemy.name + " killed, silver " + silver);
+			Debug.Log("[Battle] " + enemy.name + " killed, silver " + silver + ", EXP " + exp);
 			m_PC.AddGameMoney(silver);
 			if (m_pHUD)
 				m_pHUD.AddSilver(silver);
+			if (m_PC.AddExp(exp))
+			{
+				Debug.Log("[Battle] level up to " + m_PC.LV);
+				GetMainPC().SendMessage("OnSFXLevelUp", SendMessageOptions.DontRequireReceiver);
+			}
 		}
 		if (m_mapEnemy.Count == 0 && m_vLevel.Exists(row => row.m_iWave == m_iWave + 1))
 			_NextWave();
@@ -157,18 +165,27 @@ public class MainController : MonoBehaviour
 			m_pHUD.SetWaveNumber(pvp ? PvpPage.targetOnslaught : MPlayerPrefab.GetInt("Level_1_Onslaught", 1), m_iWave, !pvp && m_iLevel >= 10002);
 	}
 
-	// The silver multiplier of the server's event for the battle's kind (1 without one): PvP, the second arena (level
-	// 10002, Arena02), the other arenas, or the story (Camelot).
+	// The silver and EXP multipliers of the server's event for the battle's kind (1 without one).
 	float _SilverBonus()
 	{
 		ServerActionChecker checker = ServerActionChecker.Instance;
-		if (pvp)
-			return checker.Use_Pvp_Silver_Bonus ? checker.Pvp_Silver_Bonus : 1f;
-		if (m_iLevel == 10002)
-			return checker.Use_Arena02_Silver_Bonus ? checker.Arena02_Silver_Bonus : 1f;
-		if (m_iLevel > 10002)
-			return checker.Use_Arena_Silver_Bonus ? checker.Arena_Silver_Bonus : 1f;
-		return checker.Use_Camelot_Silver_Bonus ? checker.Camelot_Silver_Bonus : 1f;
+		return _Bonus(new[] { checker.Use_Pvp_Silver_Bonus, checker.Use_Arena02_Silver_Bonus, checker.Use_Arena_Silver_Bonus, checker.Use_Camelot_Silver_Bonus },
+			new[] { checker.Pvp_Silver_Bonus, checker.Arena02_Silver_Bonus, checker.Arena_Silver_Bonus, checker.Camelot_Silver_Bonus });
+	}
+
+	float _ExpBonus()
+	{
+		ServerActionChecker checker = ServerActionChecker.Instance;
+		return _Bonus(new[] { checker.Use_Pvp_Exp_Bonus, checker.Use_Arena02_Exp_Bonus, checker.Use_Arena_Exp_Bonus, checker.Use_Camelot_Exp_Bonus },
+			new[] { checker.Pvp_Exp_Bonus, checker.Arena02_Exp_Bonus, checker.Arena_Exp_Bonus, checker.Camelot_Exp_Bonus });
+	}
+
+	// The battle kind's multiplier of use / bonus, each given for PvP, the second arena (level 10002, Arena02), the
+	// other arenas and the story (Camelot).
+	float _Bonus(bool[] use, float[] bonus)
+	{
+		int kind = pvp ? 0 : m_iLevel == 10002 ? 1 : m_iLevel > 10002 ? 2 : 3;
+		return use[kind] ? bonus[kind] : 1f;
 	}
 
 	void Update()
@@ -375,7 +392,7 @@ public class MainController : MonoBehaviour
 			NPCAI ai = obj.GetComponent<NPCAI>();
 			if (ai)
 				ai.Init(ai_id);
-			m_mapEnemy[attr] = monster.m_iSilver;
+			m_mapEnemy[attr] = monster;
 		}
 	}
 }
