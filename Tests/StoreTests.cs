@@ -103,9 +103,8 @@ public class StoreTests : IDisposable
 	}
 
 	// Real money goes to the app store's billing and stays unpaid; the KR operator confirms the price first.
-	// A promo entry's button closes the board.
 	[Fact]
-	public void RealMoneyStaysUnpaidKRConfirmsThePriceAndPromoClosesTheBoard()
+	public void RealMoneyStaysUnpaidAndKRConfirmsThePrice()
 	{
 		CMainPlayer pc = Shop("Operator=OPERATOR_KR");
 		Click(442, 142);
@@ -125,15 +124,31 @@ public class StoreTests : IDisposable
 		Click(330, 610);
 		Assert.Contains("[AppStore] purchase AK1502: unpaid", EngineHost.Events);
 		Assert.False(pc.HaveItem(60002));
+	}
 
-		Click(300, 720);
-		Click(448, 230, 12);
-		Click(448, 230, 12);
-		Click(250, 360);
-		Assert.True(Drawn("Go"));
-		Click(228, 595);
-		Assert.False(Drawn("Go"));
-		Assert.Equal(new[] { "Rate the Game" }, Names());
+	// Each promotion (the Bank's third column, a row each) has a Go that closes the board and does what it says: its web
+	// page, the offer wall, or the options page (the backup) through the loading page.
+	[Fact]
+	public void EachPromotionsGoDoesWhatItSays()
+	{
+		string[] done = { "OpenURL http://m.promo-games.example/rate", "OpenURL http://m.promo-games.example/update",
+			"OpenURL http://m.promo-games.example/facebook", "OpenURL http://m.promo-games.example/weibo", "[Tapjoy] show offers",
+			"OpenURL http://m.promo-games.example/serial", "OpenURL http://www.publisher-site.example/facebook",
+			"OpenURL http://m.promo-games.example/partner", "LoadLevel OptionPage", "OpenURL http://m.promo-games.example/fans" };
+		for (int row = 0; row < done.Length; row++)
+		{
+			Shop();
+			Click(442, 142);
+			Click(448, 230, 12);
+			Click(448, 230, 12);
+			for (int i = 0; i < row; i++)
+				Click(260, 640, 12);
+			Click(250, 360);
+			Assert.True(Drawn("Go"));
+			Click(330, 610, 3);
+			Assert.False(Drawn("Go"));
+			Assert.Contains(EngineHost.Events, e => e.EndsWith(done[row]));
+		}
 	}
 
 	// Preview puts the item on the viewer's model and nothing else; Equip wears an owned item and saves it.

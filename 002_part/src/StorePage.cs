@@ -94,4 +94,57 @@ public class StorePage : MonoBehaviour
 		m_PC.EquipItem(item_id);
 		m_PC.LoadData();
 	}
+
+	// Sent by StoreShowcase's promotion entries (the Bank's store ids 30000-30009): each opens its web page, the
+	// offer wall, or the options page, where the backup lives.
+	void StorePageRateAction()
+	{
+		Application.OpenURL("http://m.promo-games.example/rate");
+	}
+
+	void StorePageUpdateVersionAction()
+	{
+		Application.OpenURL("http://m.promo-games.example/update");
+	}
+
+	void StorePageFaceBookAction()
+	{
+		Application.OpenURL("http://m.promo-games.example/facebook");
+	}
+
+	void StorePageWeiboAction()
+	{
+		Application.OpenURL("http://m.promo-games.example/weibo");
+	}
+
+	void StorePageQualeZaFBAction()
+	{
+		Application.OpenURL("http://www.publisher-site.example/facebook");
+	}
+
+	void StorePageGROnlineFBAction()
+	{
+		Application.OpenURL("http://m.promo-games.example/partner");
+	}
+
+	void StorePageTheAppsGamesFansAction()
+	{
+		Application.OpenURL("http://m.promo-games.example/fans");
+	}
+
+	void StorePageSerialNumberAction()
+	{
+		Application.OpenURL("http://m.promo-games.example/serial");
+	}
+
+	void StorePageTapjoyAction()
+	{
+		ITapjoyAD.ShowOffers();
+	}
+
+	void StorePageBackupAction()
+	{
+		MPlayerPrefab.SetString("NextLoadingPage", "OptionPage");
+		CommonData.LoadScene("LoadingPage");
+	}
 }

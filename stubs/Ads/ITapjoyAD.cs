@@ -7,4 +7,12 @@ public static class ITapjoyAD
 	{
 		Debug.Log("[Tapjoy] hide ad");
 	}
+
+	// The offer wall: printed and recorded for the host; no offers are shown.
+	public static void ShowOffers()
+	{
+		string line = "[Tapjoy] show offers";
+		EngineHost.Events.Add(line);
+		System.Console.WriteLine(line);
+	}
 }
