@@ -6,12 +6,15 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// Touches ServerActionChecker.Instance, which fetches the game server's action rows; argument: the
-	// server's time (e.g. 2026-06-01T12:00:00), the real clock without it. The outcome is printed.
+	// server's time (e.g. 2026-06-01T12:00:00), the real clock without it, then `offline` to play without a network.
+	// The outcome is printed.
 	[Scene]
 	static void ServerActions()
 	{
 		string time = Arg(0, null);
 		GameServer.ServerTime = time == null ? (DateTime?)null : DateTime.Parse(time, CultureInfo.InvariantCulture);
+		if (Arg(1, null) == "offline")
+			DBCommon.IsConnectedToInternet = false;
 		ServerActionChecker checker = ServerActionChecker.Instance;
 		checker.fnCallback = delegate(bool active)
 		{

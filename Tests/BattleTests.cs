@@ -157,6 +157,13 @@ public class BattleTests
 		Assert.Equal(0, (10000 - corpse.HP) % rush);
 		Assert.False(barrel);
 		Assert.False(finder.CheckObstacle(new Vector3(0f, 0f, 2f)));
+
+		// The horse's last combo step rushes it 0.7 on.
+		EngineHost.Frames(60);
+		Vector3 at = pc.KnightModel.transform.position;
+		pc.KnightModel.SendMessage("DoRushLast", SendMessageOptions.DontRequireReceiver);
+		EngineHost.Frames(30);
+		Assert.InRange((pc.KnightModel.transform.position - at).magnitude, 0.6f, 0.8f);
 	}
 
 	// Job 20: the level_up effect plays on the main character for 3 s.

@@ -200,6 +200,7 @@ public class EnemiesTests
 		Assert.Equal("P1", player.m_sName);
 		Assert.Equal(2, player.GetCurrentWeaponType());
 		Assert.Same(mc.GetMainPC(), enemy.GetComponent<NPCAI>().Target);
+		mc.pAIBehaviorTable.m_mapEntry[1101].m_fGoBack = 2f;
 		EngineHost.Frames(120);
 		CMainPlayer pc = mc.GetPlayer();
 		Assert.True(pc.HP < pc.MaxHP);
@@ -263,13 +264,18 @@ public class EnemiesTests
 		Assert.InRange((npc7.transform.position - knight).magnitude, 0.79f, 0.83f);
 		HashSet<AnimationState> seen = new HashSet<AnimationState>();
 		Began(npc6.animation, "npc006_attack", seen);
-		int attacks = 0;
+		List<string> attacks = new List<string>();
 		for (int i = 0; i < 120; i++)
 		{
 			EngineHost.Frames(1);
-			attacks += Began(npc6.animation, "npc006_attack", seen).Count;
+			attacks.AddRange(Began(npc6.animation, "npc006_attack", seen));
 		}
-		Assert.Equal(2, attacks);
+		Assert.Equal(2, attacks.Count);
+		// The second attack plays once over the base pose.
+		AnimationState second = npc6.animation["npc006_attack_02"];
+		Assert.Contains("npc006_attack_02", attacks);
+		Assert.Equal(1, second.layer);
+		Assert.Equal(WrapMode.Once, second.wrapMode);
 
 		npc6.SendMessage("OnHit", SendMessageOptions.DontRequireReceiver);
 		EngineHost.Frames(1);

@@ -356,5 +356,10 @@ public class MenusTests : IDisposable
 		Assert.True(Drawn("99%"));
 		Click(512, 524);
 		Assert.False(PlayerPrefs.HasKey("AchievementReceived2"));
+
+		// Without a skin the panel draws in the default one.
+		GameObject.Find("AchievementInfo").GetComponent<UIAchevementInfo>().Skin = null;
+		EngineHost.Frames(1);
+		Assert.True(Drawn(UI(15004)));
 	}
 }

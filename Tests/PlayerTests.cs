@@ -136,7 +136,7 @@ public class PlayerTests
 	}
 
 	// SetHP may reach 0, AddHP never goes below 1; both stop at MaxHP. The gauges stop at 0 and their maximum,
-	// and expose the whole part of the value only after an Add.
+	// and expose the whole part of the value after an Add or a Set.
 	[Fact]
 	public void HpAndGaugesFollowTheirClamps()
 	{
@@ -153,7 +153,7 @@ public class PlayerTests
 		pc.AddAngreeGauge(9.7f);
 		Assert.Equal(9, pc.AngerGauge);
 		pc.SetAngreGauge(50);
-		Assert.Equal(9, pc.AngerGauge);
+		Assert.Equal(50, pc.AngerGauge);
 		pc.AddAngreeGauge(1000);
 		Assert.Equal(pc.AngerGaugeMax, pc.AngerGauge);
 		pc.AddKnightGauge(-5);

@@ -66,6 +66,18 @@ public class SamplesProtoTests
 		Assert.InRange(GameObject.Find("Hero").transform.position.z, 3f, 3.5f);
 		Assert.Equal("3", Score());
 		Assert.True(shook);
+
+		// Held by a wall ahead, the hit's rush step ends with the hit and the stick steers again.
+		Scenes.Start("Samples");
+		GameObject hero = GameObject.Find("Hero");
+		for (int i = 0; i < 90; i++)
+		{
+			Input.SetButton("Fire1", i == 0);
+			Input.SetAxis("Horizontal", i < 60 ? 0f : 1f);
+			EngineHost.Frame();
+			hero.transform.position = new Vector3(hero.transform.position.x, 0f, 0f);
+		}
+		Assert.True(hero.transform.position.x > 1.5f);
 	}
 
 	// Job 17: the skill clip hits all corpses around the hero twice, at 0.6 s and 1.2 s.

@@ -8,6 +8,7 @@ public class ServicesTests : IDisposable
 	public void Dispose()
 	{
 		GameServer.ServerTime = null;
+		DBCommon.IsConnectedToInternet = true;
 	}
 
 	// The ServerActions scene at a server time; ServerActionChecker's outcomes are collected.
@@ -39,7 +40,8 @@ public class ServicesTests : IDisposable
 		Assert.False(checker.Use_Camelot_Silver_Bonus);
 	}
 
-	// A later query at a time outside every window turns the bonuses off again, every multiplier back to 1, and the callback gets false.
+	// A later query at a time outside every window turns the bonuses off again, every multiplier back to 1, and the callback gets false;
+	// so does a query that gets no rows (offline).
 	[Fact]
 	public void AServerTimeOutsideEveryWindowLeavesTheBonusesOff()
 	{
@@ -54,6 +56,11 @@ public class ServicesTests : IDisposable
 		Assert.Equal(1f, checker.Arena_Silver_Bonus);
 		Assert.False(checker.Use_Pvp_Fp_Bonus);
 		Assert.Equal(1f, checker.Pvp_Silver_Bonus);
+
+		DBCommon.IsConnectedToInternet = false;
+		checker.QueryServerAction();
+		EngineHost.Frames(2);
+		Assert.Equal(new[] { true, false, false }, outcomes);
 	}
 
 	// An active row before an inactive one still makes the outcome true.

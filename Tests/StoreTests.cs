@@ -173,7 +173,7 @@ public class StoreTests : IDisposable
 		Assert.True(Drawn("Equipped"));
 	}
 
-	// Horses: the columns All, Unlocked (level limit below the player's), Owned and Equipped, stepped by the
+	// Horses: the columns All, Unlocked (level limit up to the player's), Owned and Equipped, stepped by the
 	// arrow; owned equipment above the level is not locked. A drag moves both menus; the dot follows the row.
 	[Fact]
 	public void ColumnsFilterTheCategoryAndBothMenusMoveTogether()

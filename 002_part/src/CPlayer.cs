@@ -1132,12 +1132,12 @@ public class CPlayer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Updates only the float field. AngerGauge reads m_Attr, so it shows the change only after the
-	/// next Add call.
+	/// Like AddAngreeGauge, stores the truncated value in m_Attr, which AngerGauge reads.
 	/// </summary>
 	public void SetAngreGauge( float values)
 	{
 		m_fAngreGauge = Mathf.Clamp(values, 0, AngerGaugeMax);
+		m_Attr[GlobeVar.PAR_INIT_ANGRY] = (int) m_fAngreGauge;
 	}
 	
 	public void AddAngreeGauge(float values)
@@ -1149,11 +1149,12 @@ public class CPlayer : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Like SetAngreGauge, this leaves the value exposed by KnightGauge unchanged.
+	/// Like SetAngreGauge, stores the value that KnightGauge reads.
 	/// </summary>
 	public void SetKnightGauge( float values)
 	{
 		m_fKnightGauge = Mathf.Clamp(values, 0, KnightGaugeMax);
+		m_Attr[GlobeVar.PAR_INIT_KNIGHT] = (int) m_fKnightGauge;
 	}
 		
 	public void AddKnightGauge(float values)

@@ -548,7 +548,7 @@ public class HUDController : MonoBehaviour {
 	}
 	
 	void UpdateComboAnime() {
-		if (curCombo != MainCtrl.comboValue) {
+		if (curCombo != Mathf.Clamp(MainCtrl.comboValue, 0, 9999)) {
 			curCombo = MainCtrl.comboValue;
 			// The clamp keeps the value inside the four digits that the number rects can show.
 			curCombo = Mathf.Clamp(curCombo, 0, 9999);
@@ -800,6 +800,7 @@ public class HUDController : MonoBehaviour {
         else
             iconPath = m_PC.GetCurrentWeaponSkill().m_sIcon;
 		skillIconTexture[1] = (Texture2D)Resources.Load(iconPath, typeof(Texture2D));
+		UnityEngine.Object.Destroy(skillIconTexture[0]);
 		skillIconTexture[0] = _CloneGrayscaleTexture(skillIconTexture[1]);
 	}
 

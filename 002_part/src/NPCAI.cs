@@ -581,7 +581,7 @@ public class NPCAI : MonoBehaviour
             // already far enough does not move.
             if (targetDis.sqrMagnitude < (pCurrentBehavior.m_fGoBack * pCurrentBehavior.m_fGoBack))
             {
-                if (pAttr.IsFriend)
+                if (pAttr.IsFriend || pAttr.IsPvpEnemy)
                 {
                     WalkAround wk = GetComponent<WalkAround>();
                     wk.FayAwayTarget(pCurrentBehavior.m_fGoBack);

@@ -259,12 +259,14 @@ public class OptionUI : MonoBehaviour
 				MutiLanguage.SetNextLanguage(true);
 				CUICommon.ClearFonts();
 				CUICommon.AutoReplaceAllFontsAndTextures(this, m_sDefaultPath);
+				m_bIsUIAboutInitialized = false;
 			}
 			if( GUI.Button(new Rect(rItem.x + rItem.width-118, rItem.y + 15, m_tLeftArrow.width + 20, m_tLeftArrow.height + 20), "", "LanguageRightArrow") )
 			{
 				MutiLanguage.SetNextLanguage(false);
 				CUICommon.ClearFonts();
 				CUICommon.AutoReplaceAllFontsAndTextures(this, m_sDefaultPath);
+				m_bIsUIAboutInitialized = false;
 			}
 		}
 		
@@ -513,8 +515,9 @@ public class OptionUI : MonoBehaviour
 				CUICheckDialog.Popup(CommonData.m_pUIContentTable.m_mapEntry[12045].m_Text, CommonData.m_pUIContentTable.m_mapEntry[12046].m_Text, null, null, null);
 			}
 		}
-		// The ad overlay runs after confirm or cancel alike.
-		_MadsOptionPageAD();
+		// The ad overlay runs only on cancel; a save sends a request whose dialogs it would clash with.
+		else
+			_MadsOptionPageAD();
 	}
 	
 	private void _SaveDataResponse(DBResultSet rs)

@@ -107,9 +107,13 @@ public class ServerActionChecker : MonoBehaviour
         // Flags are cleared before parsing, so a failed or empty query leaves every bonus off.
         ClearAllFlags();
 
-        // With no rows the callback is not invoked.
+        // With no rows there is no event.
         if (rs.RowCount() == 0)
+        {
+            if (fnCallback != null)
+                fnCallback(false);
             return;
+        }
 
         bool bSuccess = false;
         for (int i = 0; i < rs.RowCount(); i++)

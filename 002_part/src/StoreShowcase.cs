@@ -1519,9 +1519,8 @@ public class StoreShowcase : UnityEngine.MonoBehaviour
 			case STORE_SEARCH_TYPE.eUnlocked:
 				foreach(StoreTableEntry searchEntry in liCategory)
 				{
-					// The level test is strict, so an entry whose limit equals the player's level
-					// does not count as unlocked here.
-					if(searchEntry.m_iLvLimit < PC.LV)
+					// An entry whose limit equals the player's level is unlocked, as on its board.
+					if(searchEntry.m_iLvLimit <= PC.LV)
 					{
 						liProductList.Add(searchEntry);
 					}

@@ -434,7 +434,7 @@ class SuperCharAnimation : AnimationHandler
 
 		if(!dragSkill)
 		{
-			dragSkill = CreateMySFX("drag_atk");
+			dragSkill = CreateMySFX(skill_drag_sfx);
 			if(!dragSkill)
 				dragSkill = CreateMySFX("drag_skill");
 			dragSkill.transform.parent = trail_obj.transform;

@@ -152,8 +152,8 @@ class SuperCharAnimationOnlyHuman : AnimationHandler
 
             if (charObj == null) {
                 charObj = transform.root.gameObject;
-                cAttr = charObj.GetComponent<CCharacterAttr>();
             }
+            cAttr = charObj.GetComponent<CCharacterAttr>();
             
             if (!cAttr || cAttr.IsPC) {
                 iUseWeaponType = mainController.GetPlayer().GetCurrentWeaponType();

@@ -695,7 +695,7 @@ class SuperCharController : MonoBehaviour
 			return;
 
 		rushMoveSpeed = 1.7f;
-		rushDestPos = transform.position + transform.forward * 0.7f;
+		rushDestPos = transform.position + transform.forward * 2.0f;
 		rushRunning = true;
 		rushTimer = rushMaxTime;
 	}
@@ -706,7 +706,7 @@ class SuperCharController : MonoBehaviour
 			return;
 
 		rushMoveSpeed = 0.3f;
-		rushDestPos = transform.position + transform.forward * 0.7f;
+		rushDestPos = transform.position + transform.forward * 2.0f;
 		rushRunning = true;
 		rushTimer = rushMaxTime;
 	}

@@ -48,11 +48,13 @@ class SuperFatController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Releasing movement or facing also turns both weapon trails off.
+	/// Releasing movement or facing also turns both weapon trails off. Releasing movement ends a
+	/// rush step that is still running, so the stick steers again.
 	/// </summary>
 	void UnFreezMove()
 	{
 		bMove=true;
+		rushRunning=false;
 		SwitchTrail(0, false);
 		SwitchTrail(1, false);
 	}

@@ -10,6 +10,8 @@ public class Testing {
 
     	if (goMainController)
         	main_control = goMainController.GetComponent<MainController>();
+        if (main_control == null)
+            return;
 
         AnimationHandler mainCharAnim = main_control.GetMainPC().GetComponent<AnimationHandler>();
         mainCharAnim.PlayMySFX("level_up", 3f, true);

@@ -181,7 +181,7 @@ public class UIAchevementInfo : UIBase
 			CUICommon.DrawLabel( m_rContentRect, m_CurAchievement.m_strComment, "ContentText" );
 
 			// Rate
-			GUIStyle kRateStyle = m_Skin.FindStyle("InfoRateText");
+			GUIStyle kRateStyle = GUI.skin.FindStyle("InfoRateText");
 			if( kRateStyle != null )
 			{
 				string Sig = "Achievement" + m_CurAchievement.m_iID;
