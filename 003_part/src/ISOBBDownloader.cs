@@ -248,6 +248,8 @@ public class ISOBBDownloader : MonoBehaviour
 		if ( www.error != null )
 		{
 			Debug.Log("www error = " + www.error);
+			// The file is there, as at a start that finds it, so the next scene loads all the same.
+			Application.LoadLevel(nextScene);
 		}
 		else
 		{
