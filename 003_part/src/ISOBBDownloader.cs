@@ -50,6 +50,7 @@ public class ISOBBDownloader : MonoBehaviour
 	{
 		Debug.Log("Scene1: Start");
 
+		if (m_vLoadingAnime.Length == 0) return;
 		int width = (int)(Screen.width * 0.95 - m_vLoadingAnime[0].width);
 		int height = (int)(Screen.height * 0.95 - m_vLoadingAnime[0].height);
 		int animeWidth = m_vLoadingAnime[0].width;
@@ -121,6 +122,7 @@ public class ISOBBDownloader : MonoBehaviour
 		string media_state = jcEnvironment.CallStatic<string>("getExternalStorageState");
 		if ( media_state != Environment_MEDIA_MOUNTED )
 		{
+			jcEnvironment.Dispose();
 			return string.Empty;
 		}
 		
@@ -134,6 +136,7 @@ public class ISOBBDownloader : MonoBehaviour
 			string extPath = external.Call<string>("getPath");
 			strObbPath = string.Format("{0}/{1}/{2}", extPath, "Android/obb", strPackageName);
 		}		
+		jcEnvironment.Dispose();
 		
 		return strObbPath;
 	}	
