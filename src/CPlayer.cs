@@ -6,14 +6,14 @@ public class CPlayer : MonoBehaviour
 	GameObject m_pCharacter = null;				// 角色模型
 	GameObject m_pHorse = null;					// 馬模型
 
-	SPart[] m_vParts = new SPart[7];			// 角色部位
+	SPart[] m_vParts = new SPart[GlobeVar.EQUIP_PART_NUM];			// 角色部位
 	
 	protected int m_iMode = 0;					// 戰鬥模式 0:無 1:一般  2:騎士
 	protected bool m_bFighting = false;			// 戰鬥狀態
 		
 
 		
-	public int[] m_Attr = new int[33];			// 角色屬性
+	public int[] m_Attr = new int[GlobeVar.ROLE_TOTAL_PROPERTY_NUM];			// 角色屬性
 			
 	public long m_lExp = 0;						// 目前經驗質
 	
@@ -291,14 +291,14 @@ public class CPlayer : MonoBehaviour
 		}
 		
 		// 裝上武器
-		int temp = GlobeVar.EQUIP_PART_NUM-2;
+		int weapon_slot = GlobeVar.EQUIP_PART_NUM-2;
 		
 		if ( m_iCurrentWeapon == m_iEquipID[GlobeVar.EQUIP_PART_NUM-1] ) // sub weapon
-			temp = GlobeVar.EQUIP_PART_NUM-1;
+			weapon_slot = GlobeVar.EQUIP_PART_NUM-1;
 		
-		materials.AddRange(m_vParts[temp].m_vMaterials);
-		pCombineInstances.AddRange(m_vParts[temp].m_vCombineInstances);
-		foreach ( string bone in m_vParts[temp].m_vBones )
+		materials.AddRange(m_vParts[weapon_slot].m_vMaterials);
+		pCombineInstances.AddRange(m_vParts[weapon_slot].m_vCombineInstances);
+		foreach ( string bone in m_vParts[weapon_slot].m_vBones )
 		{
 			foreach (var go in animObjectTransforms)   
 			{  
@@ -531,24 +531,24 @@ public class CPlayer : MonoBehaviour
 		
 		
 		// 計算修正
-		float temp;
+		float multiplier;
 		
 		// Revision values are in units of 1/10000. For example, PAR_REVISE_HP 1500 gives 1.15, so
 		// a max HP of 2000 becomes 2300.
-		temp = 1 + m_Attr[GlobeVar.PAR_REVISE_HP]*0.0001f;
-		m_Attr[GlobeVar.PAR_MAX_HP] = Mathf.RoundToInt(temp*m_Attr[GlobeVar.PAR_MAX_HP]);		
+		multiplier = 1 + m_Attr[GlobeVar.PAR_REVISE_HP]*0.0001f;
+		m_Attr[GlobeVar.PAR_MAX_HP] = Mathf.RoundToInt(multiplier*m_Attr[GlobeVar.PAR_MAX_HP]);		
 		
 		// The same 1/10000 scale applies to the charge rate. A value of 2000 multiplies the base
 		// rate from misc entry 10000 by 1.2.
-		temp = 1 + m_Attr[GlobeVar.PAR_CHARGE_ANGRY]*0.0001f;
-		m_fAngreGaugeChargeSpeed = temp*CommonData.m_pMiscTable.m_mapEntry[10000].m_Params[2];
+		multiplier = 1 + m_Attr[GlobeVar.PAR_CHARGE_ANGRY]*0.0001f;
+		m_fAngreGaugeChargeSpeed = multiplier*CommonData.m_pMiscTable.m_mapEntry[10000].m_Params[2];
 		
 		// The gauges are reset from the stored integer values. Fractional progress held only in
 		// the float fields is lost on every recalculation.
 		m_fAngreGauge = m_Attr[GlobeVar.PAR_INIT_ANGRY];
 		
-		temp = 1 + m_Attr[GlobeVar.PAR_CHARGE_KNIGHT]*0.0001f;
-		m_fKnightGaugeChargeSpeed	= temp*CommonData.m_pMiscTable.m_mapEntry[10001].m_Params[2];
+		multiplier = 1 + m_Attr[GlobeVar.PAR_CHARGE_KNIGHT]*0.0001f;
+		m_fKnightGaugeChargeSpeed	= multiplier*CommonData.m_pMiscTable.m_mapEntry[10001].m_Params[2];
 
 		m_fKnightGaugeDeclineSpeed = CommonData.m_pMiscTable.m_mapEntry[10001].m_Params[3];
 		
@@ -656,11 +656,11 @@ public class CPlayer : MonoBehaviour
 		
 		// The rider is parented to this horse spine bone. If the bone is missing, the rider stays
 		// unparented and no trail effect is bound.
-		Transform horse_pelvis = m_pHorse.transform.Find("Reference/horse_hips/horse_Pelvis/horse_Spine/horse_Spine1") as Transform;
+		Transform horse_spine = m_pHorse.transform.Find("Reference/horse_hips/horse_Pelvis/horse_Spine/horse_Spine1");
 		
-		if (horse_pelvis)
+		if (horse_spine)
 		{		
-			m_pCharacter.transform.parent = horse_pelvis.gameObject.transform;	
+			m_pCharacter.transform.parent = horse_spine.gameObject.transform;	
 			_BindDragSFX(m_iCurrentWeapon);
 		}
 		
@@ -1103,8 +1103,7 @@ public class CPlayer : MonoBehaviour
 		
 		if (lv < GlobeVar.CHARACTER_FINAL_LEVEL && CommonData.m_pPlayerLevelTable.m_mapEntry.ContainsKey(lv))
 		{
-			CPlayerLevelEntry e = CommonData.m_pPlayerLevelTable.m_mapEntry[lv];
-			return e.m_lExp;
+			return CommonData.m_pPlayerLevelTable.m_mapEntry[lv].m_lExp;
 		}
 		
 		return -1;
@@ -1172,9 +1171,9 @@ public class CPlayer : MonoBehaviour
 	{		
 		SuperCharController pController = null;
 		if (IsKnightMode)
-			pController = KnightModel.GetComponent<SuperCharController>() as SuperCharController;
+			pController = KnightModel.GetComponent<SuperCharController>();
 		else
-			pController = PCModel.GetComponent<SuperCharController>() as SuperCharController;
+			pController = PCModel.GetComponent<SuperCharController>();
 		
 		if (pController)
 			pController.SetInvincibleTime(time);		
@@ -1185,9 +1184,9 @@ public class CPlayer : MonoBehaviour
 		
 		SuperCharController pController = null;
 		if (IsKnightMode)
-			pController = KnightModel.GetComponent<SuperCharController>() as SuperCharController;
+			pController = KnightModel.GetComponent<SuperCharController>();
 		else
-			pController = PCModel.GetComponent<SuperCharController>() as SuperCharController;
+			pController = PCModel.GetComponent<SuperCharController>();
 		
 		if (pController)
 			pController.SetArmorBreak(time);			
@@ -1198,9 +1197,9 @@ public class CPlayer : MonoBehaviour
 		
 		SuperCharController pController = null;
 		if (IsKnightMode)
-			pController = KnightModel.GetComponent<SuperCharController>() as SuperCharController;
+			pController = KnightModel.GetComponent<SuperCharController>();
 		else
-			pController = PCModel.GetComponent<SuperCharController>() as SuperCharController;
+			pController = PCModel.GetComponent<SuperCharController>();
 		
 		if (pController)
 			pController.SetSuperArmor(time);			

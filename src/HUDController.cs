@@ -528,23 +528,23 @@ public class HUDController : MonoBehaviour {
 	}
 	
 	void UpdateSkillButton() {
-		Color tmp = backlightBtnTexture.color;
+		Color backlightColor = backlightBtnTexture.color;
 		
 		// The backlight alpha bounces between fadeMinAlpha and fadeMaxAlpha. Only the low end is
 		// clamped, so alpha can overshoot the maximum by one frame's step before it turns.
 		if (bFadeIn) {
-			tmp.a += Time.deltaTime * fadeSpeed;
-			if (tmp.a > fadeMaxAlpha) {
+			backlightColor.a += Time.deltaTime * fadeSpeed;
+			if (backlightColor.a > fadeMaxAlpha) {
 				bFadeIn = false;
 			}
 		} else {
-			tmp.a -= Time.deltaTime * fadeSpeed;
-			if (tmp.a < fadeMinAlpha) {
+			backlightColor.a -= Time.deltaTime * fadeSpeed;
+			if (backlightColor.a < fadeMinAlpha) {
 				bFadeIn = true;
-				tmp.a = fadeMinAlpha;
+				backlightColor.a = fadeMinAlpha;
 			}
 		}
-		backlightBtnTexture.color = tmp;
+		backlightBtnTexture.color = backlightColor;
 	}
 	
 	void UpdateComboAnime() {
@@ -586,8 +586,7 @@ public class HUDController : MonoBehaviour {
             GUI.matrix = CUICommon.GUIMatrix;
         else
         {
-            Matrix4x4 mat = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, CUICommon.vScale);
-            GUI.matrix = mat;
+            GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, CUICommon.vScale);
         }
 		
 		// pause
@@ -601,9 +600,9 @@ public class HUDController : MonoBehaviour {
 		
 		// friend name
 		if (pFriend != null) {
-			Vector2 tmpV2 = CUICommon.WorldToGUIPoint(pFriend.APPosition + friendNameOffset, Camera.main);
-			Rect tmpR = new Rect(tmpV2.x - 128, tmpV2.y - 16, 256, 32);
-			CUICommon.DrawLabelWithDynamicFont(tmpR, pFriend.m_sName, "Arial", 20, TextAnchor.UpperCenter, Color.white);
+			Vector2 namePos = CUICommon.WorldToGUIPoint(pFriend.APPosition + friendNameOffset, Camera.main);
+			Rect nameRect = new Rect(namePos.x - 128, namePos.y - 16, 256, 32);
+			CUICommon.DrawLabelWithDynamicFont(nameRect, pFriend.m_sName, "Arial", 20, TextAnchor.UpperCenter, Color.white);
 		}
 		
 		// health part
@@ -644,27 +643,27 @@ public class HUDController : MonoBehaviour {
 			GUI.DrawTexture(totalKillCountIconRect, totalKillCountTexture);
 		
 		if(MainController.pvp){
-			string text2 = string.Format("x {0:N0}", MPlayerPrefab.GetInt("Record_PvP_Kill", 0));
-			Rect totalKillCountRect2 = new Rect(totalKillCountRect);
-			Rect totalKillCountIconRect2 = new Rect(totalKillCountIconRect);
-			totalKillCountIconRect2.x = totalKillCountRect.x - (text2.Length - 1) * 10;
-			totalKillCountIconRect2.y += totalKillCountIconRect2.height;
-			totalKillCountRect2.y += totalKillCountIconRect2.height;
+			string pvpText = string.Format("x {0:N0}", MPlayerPrefab.GetInt("Record_PvP_Kill", 0));
+			Rect pvpKillCountRect = new Rect(totalKillCountRect);
+			Rect pvpKillCountIconRect = new Rect(totalKillCountIconRect);
+			pvpKillCountIconRect.x = totalKillCountRect.x - (pvpText.Length - 1) * 10;
+			pvpKillCountIconRect.y += pvpKillCountIconRect.height;
+			pvpKillCountRect.y += pvpKillCountIconRect.height;
 			
-			GUI.DrawTexture(totalKillCountIconRect2, pvpKillCountTexture);
-			CUICommon.DrawLabel(totalKillCountRect2, text2, "TotalKillCount");
+			GUI.DrawTexture(pvpKillCountIconRect, pvpKillCountTexture);
+			CUICommon.DrawLabel(pvpKillCountRect, pvpText, "TotalKillCount");
 		}
 		
 		// show buff icon
 		int c = 0;
 		Rect buffRect = CUICommon.NearScreen(new Rect(20, 100, 100, 20));
-		foreach (InfluenceUnit i in m_PC.vInfluenceManager) {
-			string str = i.GetBuffString();
+		foreach (InfluenceUnit influence in m_PC.vInfluenceManager) {
+			string str = influence.GetBuffString();
 			if (str != string.Empty) {
 				CUICommon.DrawLabel(buffRect, str, "BuffText");
 				buffRect.x += 40;
 				buffRect.y += 20;
-				CUICommon.DrawLabel(buffRect, i.GetCountDownTimeString(), "BuffText");
+				CUICommon.DrawLabel(buffRect, influence.GetCountDownTimeString(), "BuffText");
 				++c;
 				buffRect.x -= 40;
 				buffRect.y += 20;
@@ -959,9 +958,9 @@ public class HUDController : MonoBehaviour {
 			EUAdPlayer.Instance.CloseAds();
 		}
 		if (m_pShop) {
-			HUDShopController goSC = m_pShop.GetComponent<HUDShopController>();
-			if (goSC) { 
-				goSC.CloseHUDShop();
+			HUDShopController shopController = m_pShop.GetComponent<HUDShopController>();
+			if (shopController) { 
+				shopController.CloseHUDShop();
 			}
 			m_pShop.SetActiveRecursively(false);
 		}
