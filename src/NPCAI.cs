@@ -129,7 +129,7 @@ public class NPCAI : MonoBehaviour
             if (pTarget && pTargetAttr)
             {
                 //跑的太远就回去
-                float csqr = (Player.transform.position - transform.position).magnitude;
+                float playerDistance = (Player.transform.position - transform.position).magnitude;
                 // A companion whose target is the main character is only following, so it looks
                 // for a corpse to attack instead.
                 if (pTargetAttr.IsPC)
@@ -137,7 +137,7 @@ public class NPCAI : MonoBehaviour
                     //目标为主角，则索敌
                     LockTarget();
                 }
-                else if (pTargetAttr.IsMonster && csqr > fComeBackDistance)
+                else if (pTargetAttr.IsMonster && playerDistance > fComeBackDistance)
                 {
                     //主角在回跑
                     _SetTarget(Player, (int)WalkAround.eType.follow);
@@ -711,7 +711,7 @@ public class NPCAI : MonoBehaviour
         {
             nWeaponType = pNPCAnime.iWeaponType;
         }
-        string pose_name = CommonData.m_pPoseTable.GetPoseName(pCurrentBehavior.m_vAction[iCurrentAction], (int)nWeaponType);
+        string pose_name = CommonData.m_pPoseTable.GetPoseName(pCurrentBehavior.m_vAction[iCurrentAction], nWeaponType);
         fAttackRange = AnimationManager.GetPoseAttackRange(pose_name) * pAttr.MonsterAttackRangeScale * pCurrentBehavior.m_fAttackRangeParam;
         // The range is kept between 0.1 and 10. A pose range of 2 with scales 1.5 and 4 gives 12,
         // which becomes 10.

@@ -100,7 +100,7 @@ class SuperCharAnimation : AnimationHandler
 	
 	private Vector3 vLatePosition = Vector3.zero;
 	private bool bLatePosition = false;
-	private int bLastAtkSeq = 0;
+	private int iLastAtkSeq = 0;
 
 	protected Vector3 GetCurrentPos()
 	{
@@ -365,8 +365,7 @@ class SuperCharAnimation : AnimationHandler
 
 	public void BindDragSFX(string weapon_sfx, string drag_sfx,  string skill_drag_sfx)
 	{
-		string trail_dummy = "trail_dummy";
-		GameObject trail_obj = FindTrailDummy(this.gameObject.transform, trail_dummy);
+		GameObject trail_obj = FindTrailDummy(this.gameObject.transform, "trail_dummy");
 
 		if(!trail_obj)
 		{
@@ -461,7 +460,7 @@ class SuperCharAnimation : AnimationHandler
 				// colliders; the step is speed × deltaTime, taken away from the attacker.
 				Vector3 pos = hitBackDir * -1.0f * hitBackDistance * Time.deltaTime;
 				CharacterController control = GetComponent<CharacterController>();
-				CollisionFlags flag = control.Move(pos);
+				control.Move(pos);
 			}
 		}
 		if(hitAPTimer > 0.0f)
@@ -823,9 +822,9 @@ class SuperCharAnimation : AnimationHandler
 		// The offset length is used, not its direction, so the body always advances along its own
 		// forward by however far APControl has drifted during the move.
 		Vector3 vTmp = t.position - this.gameObject.transform.position;
-		float f = vTmp.magnitude;
+		float fDistance = vTmp.magnitude;
 		
-		Vector3 pos = this.gameObject.transform.position + this.gameObject.transform.forward * f;
+		Vector3 pos = this.gameObject.transform.position + this.gameObject.transform.forward * fDistance;
 		Vector2 pos2d = new Vector2(pos.x, pos.z);
 		// Only move the body forward when the landing point's x/z stays inside rectBoundary;
 		// otherwise body and APControl swap places, so the body takes APControl's spot and
@@ -854,7 +853,7 @@ class SuperCharAnimation : AnimationHandler
 		{
 			ProcessArtMove();
 			animation.Stop();
-			PlayAttack(bLastAtkSeq);
+			PlayAttack(iLastAtkSeq);
 			bLatePosition = false;
 		}
 		
@@ -877,13 +876,13 @@ class SuperCharAnimation : AnimationHandler
 		}
 		//檢查三個角色疊圖之APBox控制器有無碰到牆壁
 		Transform t = APControl;
-		bool bLastPointObstacle = pathFinder.CheckObstacle(t.position);
+		bool bPointObstacle = pathFinder.CheckObstacle(t.position);
 		// The second probe sits 0.3 units ahead along the body's forward, so both the current
 		// point and the point just ahead must be blocked before the rollback runs.
-		bool bCurrPointObstacle = pathFinder.CheckObstacle(t.position + base.transform.forward * 0.3f);
+		bool bAheadObstacle = pathFinder.CheckObstacle(t.position + base.transform.forward * 0.3f);
 		
 		//播放技能招式中碰撞到
-		if(bLastPointObstacle && bCurrPointObstacle)
+		if(bPointObstacle && bAheadObstacle)
 		{
 			// The rollback applies only during an attack or skill; outside an attack the body is
 			// left where it is even when both probes hit an obstacle.

@@ -147,13 +147,13 @@ class SuperCharAnimationOnlyHorse : AnimationHandler
 	/// </summary>
 	private GameObject FindTrailDummy(Transform transform, string tag)
 	{
-		foreach (Transform temp in transform) {
-			if (temp.gameObject.tag == tag) {
-				return temp.gameObject;
+		foreach (Transform child in transform) {
+			if (child.gameObject.tag == tag) {
+				return child.gameObject;
 			}
-			GameObject gameObject = FindTrailDummy(temp, tag);
-			if (gameObject) {
-				return gameObject;
+			GameObject dummy = FindTrailDummy(child, tag);
+			if (dummy) {
+				return dummy;
 			}
 		}
 		return null;
@@ -166,10 +166,9 @@ class SuperCharAnimationOnlyHorse : AnimationHandler
 	/// </summary>
 	public void BindDragSFX(string weapon_sfx, string drag_sfx, string skill_drag_sfx)
 	{
-		string tag = "mixed_trail_dummy";
-		GameObject gameObject = FindTrailDummy(transform, tag);
+		GameObject trailDummy = FindTrailDummy(transform, "mixed_trail_dummy");
 		
-		if (!gameObject) {
+		if (!trailDummy) {
 			return;
 		}
 		
@@ -188,16 +187,16 @@ class SuperCharAnimationOnlyHorse : AnimationHandler
 			
 			// The weapon effect is parented to the drag effect so it follows it.
 			weaponSFX.transform.parent = dragAtk.transform;
-			dragAtk.transform.parent = gameObject.transform;
+			dragAtk.transform.parent = trailDummy.transform;
 		}
 		else {
-			GameObject pGameObject = CreateMySFX(weapon_sfx);
-			if (pGameObject) {
+			GameObject newWeaponSFX = CreateMySFX(weapon_sfx);
+			if (newWeaponSFX) {
 				// The new effect takes the old one's pose before the old one is destroyed.
-				pGameObject.transform.position = weaponSFX.transform.position;
-				pGameObject.transform.rotation = weaponSFX.transform.rotation;
+				newWeaponSFX.transform.position = weaponSFX.transform.position;
+				newWeaponSFX.transform.rotation = weaponSFX.transform.rotation;
 				GameObject.DestroyObject(weaponSFX);
-				weaponSFX = pGameObject;
+				weaponSFX = newWeaponSFX;
 				weaponSFX.transform.parent = dragAtk.transform;
 			}
 			else {
@@ -211,7 +210,7 @@ class SuperCharAnimationOnlyHorse : AnimationHandler
 			if (!dragSkill) {
 				dragSkill = CreateMySFX("drag_skill_knight");
 			}
-			dragSkill.transform.parent = gameObject.transform;
+			dragSkill.transform.parent = trailDummy.transform;
 		}
 
 	}
@@ -321,7 +320,7 @@ class SuperCharAnimationOnlyHorse : AnimationHandler
     {
 		// Frame data is keyed by clip name, event time and int parameter. With no entry, no sound
 		// plays.
-		BscFrameData data = AnimationManager.GetAnimationEvent((string)evt.stringParameter, evt.time, evt.intParameter);
+		BscFrameData data = AnimationManager.GetAnimationEvent(evt.stringParameter, evt.time, evt.intParameter);
 		if (data == null) {
 			return ;
 		}
@@ -384,7 +383,7 @@ class SuperCharAnimationOnlyHorse : AnimationHandler
 
     void OnEventCameraShake(AnimationEvent evt)
     {
-		BscFrameData data = AnimationManager.GetAnimationEvent((string)evt.stringParameter, evt.time, evt.intParameter);
+		BscFrameData data = AnimationManager.GetAnimationEvent(evt.stringParameter, evt.time, evt.intParameter);
 		if (data == null) {
 			return ;
 		}
@@ -597,10 +596,10 @@ class SuperCharAnimationOnlyHorse : AnimationHandler
     GameObject FindDriver()
     {
         // Only direct children of this spine bone are checked for the only_human tag.
-        Transform driver = this.transform.Find("Reference/horse_hips/horse_Pelvis/horse_Spine/horse_Spine1");
-        foreach (Transform temp in driver) {
-            if (temp.tag == "only_human") {
-                return temp.gameObject;
+        Transform spine = this.transform.Find("Reference/horse_hips/horse_Pelvis/horse_Spine/horse_Spine1");
+        foreach (Transform child in spine) {
+            if (child.tag == "only_human") {
+                return child.gameObject;
             }
         }
         return null;

@@ -38,7 +38,7 @@ class SuperCharAnimationOnlyHuman : AnimationHandler
 
     public bool IsSkill(int pose_id)
     {
-        if (pose_id == 601) {
+        if (pose_id == (int)GameConst.SKL_POSE_ID.SKILL_01) {
             return true;
         }
         return false;
@@ -297,7 +297,7 @@ class SuperCharAnimationOnlyHuman : AnimationHandler
 
     void OnEventAttackSound(AnimationEvent evt)
     {
-		BscFrameData data = AnimationManager.GetAnimationEvent((string)evt.stringParameter, evt.time, evt.intParameter);
+		BscFrameData data = AnimationManager.GetAnimationEvent(evt.stringParameter, evt.time, evt.intParameter);
 		if (data == null) {
 			return ;
 		}

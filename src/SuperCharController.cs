@@ -549,17 +549,16 @@ class SuperCharController : MonoBehaviour
 		GameObject dummy = null;
 		if(id == 0)
 		{
-			// Id 0 looks for the skill trail and id 1 for the attack trail, despite the field
-			// names; each is cached after the first find.
-			if(dragAtk_trail == null)
-				dragAtk_trail = FindTrailDummy(transform, "trail_skill");
-			dummy = dragAtk_trail;
+			// Id 0 is the skill trail and id 1 the attack trail; each is cached after the first find.
+			if(dragSkill_trail == null)
+				dragSkill_trail = FindTrailDummy(transform, "trail_skill");
+			dummy = dragSkill_trail;
 		}
 		else if(id == 1)
 		{
-			if(dragSkill_trail == null)
-				dragSkill_trail = FindTrailDummy(transform, "trail_atk");
-			dummy = dragSkill_trail;
+			if(dragAtk_trail == null)
+				dragAtk_trail = FindTrailDummy(transform, "trail_atk");
+			dummy = dragAtk_trail;
 		}
 
 		if (dummy)
@@ -753,8 +752,7 @@ class SuperCharController : MonoBehaviour
 
 	public void SuperTrail(bool b)
 	{
-		string tag = "trail_super";
-		GameObject dummy = GameObject.FindGameObjectWithTag(tag);
+		GameObject dummy = GameObject.FindGameObjectWithTag("trail_super");
 		if(dummy)
 		{
 			TrailRenderer trailRender = dummy.GetComponent<TrailRenderer>();
@@ -764,8 +762,7 @@ class SuperCharController : MonoBehaviour
 	
 	public void SuperSFX(bool b)
 	{
-		string tag = "sfx_super";
-		GameObject dummy = GameObject.FindGameObjectWithTag(tag);
+		GameObject dummy = GameObject.FindGameObjectWithTag("sfx_super");
 		if(dummy)
 		{
 			dummy.SetActiveRecursively(b);
@@ -888,25 +885,25 @@ class SuperCharController : MonoBehaviour
 
 			if(bAtkHint)
 			{
-				GameObject obj = GameObject.FindGameObjectWithTag("AtkCircle");
-				if (obj)
+				GameObject objAtkCircle = GameObject.FindGameObjectWithTag("AtkCircle");
+				if (objAtkCircle)
 				{
-					obj.transform.position = kCenter;
-					obj.transform.localScale = vAtkHintScale * DF5;
+					objAtkCircle.transform.position = kCenter;
+					objAtkCircle.transform.localScale = vAtkHintScale * DF5;
 				}
 
-				GameObject obj1 = GameObject.FindGameObjectWithTag("AtkMarkPC");
-				if (obj1)
+				GameObject objAtkMark = GameObject.FindGameObjectWithTag("AtkMarkPC");
+				if (objAtkMark)
 				{
-					obj1.transform.position = kCenter + transform.forward*0.15f;
-					obj1.transform.forward = transform.forward;
+					objAtkMark.transform.position = kCenter + transform.forward*0.15f;
+					objAtkMark.transform.forward = transform.forward;
 				}
 
-				GameObject obj2 = GameObject.FindGameObjectWithTag("AtkMarkPC2");
-				if (obj2)
+				GameObject objAtkMark2 = GameObject.FindGameObjectWithTag("AtkMarkPC2");
+				if (objAtkMark2)
 				{
-					obj2.transform.position = kCenter;
-					obj2.transform.forward = transform.forward;
+					objAtkMark2.transform.position = kCenter;
+					objAtkMark2.transform.forward = transform.forward;
 				}
 			}
 
@@ -917,16 +914,15 @@ class SuperCharController : MonoBehaviour
 				
 				// Angle of the hit direction from facing, in degrees: Acos of the dot gives 0 to
 				// 180, so a target straight ahead reads 0 and one straight behind reads 180.
-				float dotRes = Mathf.Acos ( Vector3.Dot(dirOutPut, transform.forward) ) * 180.0f / Mathf.PI;
-				float resDir = dotRes;
+				float resDir = Mathf.Acos ( Vector3.Dot(dirOutPut, transform.forward) ) * 180.0f / Mathf.PI;
 				
 				Vector3 rightN = transform.right*-1;
-				float fAngle1 = Mathf.Acos (Vector3.Dot(dirOutPut, rightN)) * 180.0f / Mathf.PI;
-				float fAngle2 = Mathf.Acos (Vector3.Dot(dirOutPut, transform.right)) * 180.0f / Mathf.PI;
+				float fAngleLeft = Mathf.Acos (Vector3.Dot(dirOutPut, rightN)) * 180.0f / Mathf.PI;
+				float fAngleRight = Mathf.Acos (Vector3.Dot(dirOutPut, transform.right)) * 180.0f / Mathf.PI;
 				// Acos cannot tell left from right, so when the target lies nearer the left axis
 				// the angle is folded to 360 minus it, giving one 0 to 360 sweep. A target at 90
 				// degrees on the left reads 270.
-				if ( fAngle1 < fAngle2 )
+				if ( fAngleLeft < fAngleRight )
 					resDir = 360-resDir;
 				
 				// The arc starts at DF3 and spans fp4 degrees. If it stays within 360 a plain
@@ -958,28 +954,28 @@ class SuperCharController : MonoBehaviour
 			
 			if(bAtkHint)
 			{
-				GameObject objA = GameObject.FindGameObjectWithTag("AtkRect");
-				if (objA)
+				GameObject objAtkRect = GameObject.FindGameObjectWithTag("AtkRect");
+				if (objAtkRect)
 				{
-					objA.transform.position = kCenter + transform.forward * DF5*0.5f;
+					objAtkRect.transform.position = kCenter + transform.forward * DF5*0.5f;
 					// Hint rect is centred half a length ahead of kCenter and scaled by half the
 					// width and length, matching the test area.
-					objA.transform.localScale = new Vector3(vAtkHintScale.x*rectWdithAngle3*0.5f, vAtkHintScale.y*DF5*0.5f, vAtkHintScale.z*DF5*0.5f);
-					objA.transform.forward = transform.forward;
+					objAtkRect.transform.localScale = new Vector3(vAtkHintScale.x*rectWdithAngle3*0.5f, vAtkHintScale.y*DF5*0.5f, vAtkHintScale.z*DF5*0.5f);
+					objAtkRect.transform.forward = transform.forward;
 				}
 
-				GameObject obj1 = GameObject.FindGameObjectWithTag("AtkMarkPC");
-				if (obj1)
+				GameObject objAtkMark = GameObject.FindGameObjectWithTag("AtkMarkPC");
+				if (objAtkMark)
 				{
-					obj1.transform.position = kCenter + transform.forward * 0.15f;
-					obj1.transform.forward = transform.forward;
+					objAtkMark.transform.position = kCenter + transform.forward * 0.15f;
+					objAtkMark.transform.forward = transform.forward;
 				}
 
-				GameObject obj2 = GameObject.FindGameObjectWithTag("AtkMarkPC2");
-				if (obj2)
+				GameObject objAtkMark2 = GameObject.FindGameObjectWithTag("AtkMarkPC2");
+				if (objAtkMark2)
 				{
-					obj2.transform.position = kCenter;
-					obj2.transform.forward = transform.forward;
+					objAtkMark2.transform.position = kCenter;
+					objAtkMark2.transform.forward = transform.forward;
 				}
 			}
 
