@@ -116,8 +116,8 @@ public class ArenaPage : MonoBehaviour {
 			int	ResetTime	= pMisc.m_Params[1];
 			int	Hour	= ResetTime / 100;
 			int	Min		= ResetTime % 100;
-			System.DateTime	NetTime = System.DateTime.Now;
-			System.DateTime	NextRest= new System.DateTime(NetTime.Year, NetTime.Month, NetTime.Day, Hour, Min, 0);
+			System.DateTime	NowTime = System.DateTime.Now;
+			System.DateTime	NextRest= new System.DateTime(NowTime.Year, NowTime.Month, NowTime.Day, Hour, Min, 0);
 			// Moves to the most recent reset point that is not in the future, e.g. at 03:00 with a
 			// 04:30 reset, yesterday 04:30.
 			if( NextRest > System.DateTime.Now )

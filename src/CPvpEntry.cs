@@ -89,8 +89,8 @@ public class CPvpEntry {
   public string sHeadTexture {
     get {
       // The icon is cached only once found; until then each read retries the lookup.
-      if (m_sHeadTexture == null && CommonData.ReadyToUse && CommonData.m_pItemTable.m_mapEntry.ContainsKey(m_iEquipID[1])) {
-        m_sHeadTexture = CommonData.m_pItemTable.m_mapEntry[m_iEquipID[1]].m_sIcon;
+      if (m_sHeadTexture == null && CommonData.ReadyToUse && CommonData.m_pItemTable.m_mapEntry.ContainsKey(m_iEquipID[(int)CEquipItem.EType.HEAD])) {
+        m_sHeadTexture = CommonData.m_pItemTable.m_mapEntry[m_iEquipID[(int)CEquipItem.EType.HEAD]].m_sIcon;
       }
       return m_sHeadTexture == null ? "human_001_h" : m_sHeadTexture;
     }

@@ -571,19 +571,19 @@ public class OptionUI : MonoBehaviour
 			string text = CommonData.m_pUIContentTable.m_mapEntry [12042].m_Text + "\n\n";
 			// The backup is expected to be a JSON array of objects; a non-array or empty array is
 			// treated as no backup.
-			var hashtable = Json.Deserialize (m_sKeylist) as System.Collections.Generic.List<object>;
+			var backupEntries = Json.Deserialize (m_sKeylist) as System.Collections.Generic.List<object>;
 			
-			if (hashtable == null || hashtable.Count == 0) {
+			if (backupEntries == null || backupEntries.Count == 0) {
 				CUICheckDialog.Popup (null, CommonData.m_pUIContentTable.m_mapEntry [12039].m_Text, null, CommonData.m_pUIContentTable.m_mapEntry [12040].m_Text, null);
 				return;
 			}
-			System.Collections.Generic.IDictionary<string, object> firstSample = (System.Collections.Generic.IDictionary<string, object>)hashtable[0];
+			System.Collections.Generic.IDictionary<string, object> firstSample = (System.Collections.Generic.IDictionary<string, object>)backupEntries[0];
 			
 			// Only the first object is checked for a PC_Lv entry to show the saved level in the
 			// preview.
-			foreach (string str in firstSample.Keys) {
-				if (str == "PC_Lv") {
-					text += "Lv: " + firstSample [str].ToString () + "\n";
+			foreach (string key in firstSample.Keys) {
+				if (key == "PC_Lv") {
+					text += "Lv: " + firstSample [key].ToString () + "\n";
 					break;
 				}
 			}
@@ -671,8 +671,7 @@ public class OptionUI : MonoBehaviour
 		if(CommonData.UseMADS)
 		{
 			Debug.Log("OptionUI=> From About to OptionPage, display ZONE_OPTIONPAGE_OVERLAY");
-			EUAdPlayer.ADZONE playAdZone = EUAdPlayer.ADZONE.ZONE_OPTIONPAGE_OVERLAY;
-			EUAdPlayer.Instance.DisplayAdOverlay(playAdZone);
+			EUAdPlayer.Instance.DisplayAdOverlay(EUAdPlayer.ADZONE.ZONE_OPTIONPAGE_OVERLAY);
 		}
 	}
 	#endregion

@@ -178,7 +178,7 @@ public class PvpPage : MonoBehaviour
 		
 		GameObject tPCViewerObject = GameObject.Find("PCViewerCamera");
 		if (tPCViewerObject!=null) { 
-			m_pViewer = tPCViewerObject.GetComponent<MPlayerViewer>() as MPlayerViewer;
+			m_pViewer = tPCViewerObject.GetComponent<MPlayerViewer>();
 			m_pViewer.SetPlayer(m_PC);
 		}
 
@@ -190,7 +190,7 @@ public class PvpPage : MonoBehaviour
 		
 		GameObject tPlayerHUDObject = GameObject.Find("PlayerHUD");
 		if (tPlayerHUDObject != null) {
-			MPlayerHUD playerHUD = tPlayerHUDObject.GetComponent<MPlayerHUD>() as MPlayerHUD;
+			MPlayerHUD playerHUD = tPlayerHUDObject.GetComponent<MPlayerHUD>();
 			playerHUD.SetPlayer (mainPC);
 		} else {
 			Debug.Log ("PvpPage: Have not PlayerHUD!!");
@@ -724,11 +724,11 @@ public class PvpPage : MonoBehaviour
 			CUICommon.DrawLabel (killCountRect, "x " + string.Format("{0:N0}", entry.killCount));
 		}
 		if (entry == mainPlayerEntry) {
-			Rect rank = new Rect(m_rPlayerLevelRect);
+			Rect rankRect = new Rect(m_rPlayerLevelRect);
 			if (m_iCurrentType == 0) {
-				CUICommon.DrawLabel(rank, string.Format("{0} {1:N0} ({2}%)", CommonData.UIContent(30003), entry.daily_rank, dailyRankPercent), "Level");
+				CUICommon.DrawLabel(rankRect, string.Format("{0} {1:N0} ({2}%)", CommonData.UIContent(30003), entry.daily_rank, dailyRankPercent), "Level");
 			} else {
-				CUICommon.DrawLabel(rank, string.Format("{0} {1:N0} ({2}%)", CommonData.UIContent(30004), entry.rank, currentRankPercent), "Level");
+				CUICommon.DrawLabel(rankRect, string.Format("{0} {1:N0} ({2}%)", CommonData.UIContent(30004), entry.rank, currentRankPercent), "Level");
 			}
 		} else {
 			CUICommon.DrawLabel(m_rPlayerLevelRect, string.Format("Lv.{0}", entry.m_iLevel), "Level");

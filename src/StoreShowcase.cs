@@ -1174,7 +1174,7 @@ public class StoreShowcase : UnityEngine.MonoBehaviour
 	/// </summary>
 	private void _AddShowcaseItem(System.Collections.Generic.List<StoreTableEntry> liStore)
 	{
-		System.Collections.Generic.List<CShowcaseEntry> item = new System.Collections.Generic.List<CShowcaseEntry>();
+		System.Collections.Generic.List<CShowcaseEntry> liColumn = new System.Collections.Generic.List<CShowcaseEntry>();
 		foreach(StoreTableEntry store_item in liStore)
 		{
 			CShowcaseEntry showcase = new CShowcaseEntry();
@@ -1352,9 +1352,9 @@ public class StoreShowcase : UnityEngine.MonoBehaviour
 					showcase.m_bLocked = false;
 				}
 			}
-			item.Add(showcase);
+			liColumn.Add(showcase);
 		}
-		m_vShowcase.Add(item);
+		m_vShowcase.Add(liColumn);
 	}
 	/// <summary>
 	/// Adds a stat line plus its difference from equipped gear. For example, item 50 against

@@ -126,7 +126,7 @@ public class UIAchevementInfo : UIBase
 			int Received = MPlayerPrefab.GetInt(Sig, 0);
 			
 			// Only a stored value of exactly 1 counts as claimed; the default 0 means not yet.
-			return (Received == 1)? true:false;
+			return Received == 1;
 		}
 		return false;
 	}
@@ -170,8 +170,8 @@ public class UIAchevementInfo : UIBase
 			if( m_bComplete == false )
 			{
 				// Half-transparent overlay dims the whole box while the achievement is incomplete.
-				Texture	m_tBlack = (Texture)Resources.Load("Common/alpha_50",	typeof(Texture));
-				GUI.DrawTexture(m_rBoxRect, m_tBlack);
+				Texture	tBlack = (Texture)Resources.Load("Common/alpha_50",	typeof(Texture));
+				GUI.DrawTexture(m_rBoxRect, tBlack);
 			}
 
 			// Title
@@ -196,8 +196,7 @@ public class UIAchevementInfo : UIBase
 				{
 					kRateStyle.normal.textColor = Color.red;
 				}
-				string Label = _GetRate().ToString() + "%";
-				CUICommon.DrawLabel( m_RateRect, Label, kRateStyle );
+				CUICommon.DrawLabel( m_RateRect, _GetRate().ToString() + "%", kRateStyle );
 			}
 
 			// Button

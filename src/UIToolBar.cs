@@ -103,7 +103,7 @@ public class UIToolBar : UIBase
         cToggle.Style = sStyle;
         cToggle.Label = sLabel;
         // The first toggle added starts enabled, which matches the initial selection index of 0.
-        cToggle.Enable = m_listToggle.Count == 0 ? true : false;
+        cToggle.Enable = m_listToggle.Count == 0;
         m_listToggle.Add(cToggle);
     }
 }
