@@ -51,11 +51,11 @@ public class ISOBBDownloader : MonoBehaviour
 		Debug.Log("Scene1: Start");
 
 		if (m_vLoadingAnime.Length == 0) return;
-		int width = (int)(Screen.width * 0.95 - m_vLoadingAnime[0].width);
-		int height = (int)(Screen.height * 0.95 - m_vLoadingAnime[0].height);
+		int animeX = (int)(Screen.width * 0.95 - m_vLoadingAnime[0].width);
+		int animeY = (int)(Screen.height * 0.95 - m_vLoadingAnime[0].height);
 		int animeWidth = m_vLoadingAnime[0].width;
 		int animeHeight = m_vLoadingAnime[0].height;
-		m_rLoadingAnime = new Rect(width, height, animeWidth, animeHeight);
+		m_rLoadingAnime = new Rect(animeX, animeY, animeWidth, animeHeight);
 	}
 
 	void Update()

@@ -21,7 +21,7 @@ internal class NPC006WalkAround : MonoBehaviour {
 	private void Start() {
 		base.transform.Rotate(0f, Random.Range(0, 360), 0f);
 		objChar = GameObject.Find(targetStr);
-		if ((bool)objChar) {
+		if (objChar) {
 			base.transform.forward = objChar.transform.position - base.transform.position;
 		}
 	}
@@ -34,17 +34,17 @@ internal class NPC006WalkAround : MonoBehaviour {
 		if (hitTimer > 0f) {
 			hitTimer -= Time.deltaTime;
 		}
-		NPC006Animation component = base.GetComponent<NPC006Animation>();
+		NPC006Animation npcAnimation = base.GetComponent<NPC006Animation>();
 		bMoving = false;
-		if ((bool)objChar && !component.isDead && !component.lastAtk) {
-			Vector3 vector = objChar.transform.position - base.transform.position;
-			if (vector.sqrMagnitude > fDistanceLimitSqr) {
+		if (objChar && !npcAnimation.isDead && !npcAnimation.lastAtk) {
+			Vector3 toTarget = objChar.transform.position - base.transform.position;
+			if (toTarget.sqrMagnitude > fDistanceLimitSqr) {
 				bMoving = true;
 			}
 			// Height is cleared after the range test, so it counts toward range but not toward
 			// facing.
-			vector.y = 0f;
-			base.transform.forward = vector;
+			toTarget.y = 0f;
+			base.transform.forward = toTarget;
 		}
 		// Any step without movement tries DoAttack, including while dead or with no target.
 		if (bMoving) {
@@ -71,7 +71,7 @@ internal class NPC006WalkAround : MonoBehaviour {
 	}
 
 	private void OnAttackFlush() {
-		if ((bool)objChar) {
+		if (objChar) {
 		}
 	}
 }

@@ -57,46 +57,46 @@ internal class NPC007Animation : MonoBehaviour {
 		// Base clips loop on layer 0. One-shot clips go on layer 1, start disabled, and play over
 		// the looping pose once.
 		base.animation.wrapMode = WrapMode.Loop;
-		AnimationState animationState = base.animation[anim_atk_01];
-		animationState.layer = 1;
-		animationState.enabled = false;
-		animationState.wrapMode = WrapMode.Once;
-		AnimationState animationState2 = base.animation[anim_atk_01];
-		animationState2.layer = 1;
-		animationState2.enabled = false;
-		animationState2.wrapMode = WrapMode.Once;
-		AnimationState animationState3 = base.animation[anim_hit];
-		animationState3.layer = 1;
-		animationState3.enabled = false;
-		animationState3.wrapMode = WrapMode.Once;
-		AnimationState animationState4 = base.animation[anim_dead];
-		animationState4.layer = 1;
-		animationState4.enabled = false;
-		animationState4.wrapMode = WrapMode.Once;
+		AnimationState atk01State = base.animation[anim_atk_01];
+		atk01State.layer = 1;
+		atk01State.enabled = false;
+		atk01State.wrapMode = WrapMode.Once;
+		AnimationState atk01StateAgain = base.animation[anim_atk_01];
+		atk01StateAgain.layer = 1;
+		atk01StateAgain.enabled = false;
+		atk01StateAgain.wrapMode = WrapMode.Once;
+		AnimationState hitState = base.animation[anim_hit];
+		hitState.layer = 1;
+		hitState.enabled = false;
+		hitState.wrapMode = WrapMode.Once;
+		AnimationState deadState = base.animation[anim_dead];
+		deadState.layer = 1;
+		deadState.enabled = false;
+		deadState.wrapMode = WrapMode.Once;
 	}
 
 	/// <summary>
 	/// The base pose is set every frame, and layer 1 one-shots still play over it.
 	/// </summary>
 	private void Update() {
-		NPC007Controller component = base.GetComponent<NPC007Controller>();
-		NPC007WalkAround component2 = base.GetComponent<NPC007WalkAround>();
-		bool flag = component2.IsMoving();
+		NPC007Controller controller = base.GetComponent<NPC007Controller>();
+		NPC007WalkAround walkAround = base.GetComponent<NPC007WalkAround>();
+		bool isMoving = walkAround.IsMoving();
 		if (bDead) {
 			base.animation.CrossFade(anim_wait_dead);
 		}
-		else if (flag) {
+		else if (isMoving) {
 			base.animation.CrossFade(anim_move);
 		}
 		else {
 			base.animation.CrossFade(anim_wait);
 		}
 		// Holds the jump clip once it passes landBounceTime, until DidLand restores normal speed.
-		if (component.IsJumping() && lastJump.time > landBounceTime) {
+		if (controller.IsJumping() && lastJump.time > landBounceTime) {
 			lastJump.speed = 0f;
 		}
 		// Keeps the hit effect 0.6 units above the monster.
-		if ((bool)hitSFX) {
+		if (hitSFX) {
 			hitSFX.transform.position = base.transform.position;
 			hitSFX.transform.position += new Vector3(0f, 0.6f, 0f);
 		}

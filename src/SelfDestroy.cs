@@ -20,7 +20,7 @@ public partial class SelfDestroy : MonoBehaviour {
 		// Update remove this component.
 		if (!(Time.time - startTime <= timeToStopEmit)) {
 			gameObject.particleEmitter.emit = false;
-			timeToStopEmit = System.Convert.ToSingle (0);
+			timeToStopEmit = 0f;
 		}
 	}
 }
