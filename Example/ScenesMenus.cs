@@ -83,8 +83,7 @@ public static partial class Scenes
 		GUISkin skin = new GUISkin();
 		skin.GetStyle("About").wordWrap = true;
 
-		GameObject background = Make("Background");
-		GUITexture texture = background.AddComponent<GUITexture>();
+		GUITexture texture = Make("Background").AddComponent<GUITexture>();
 		texture.texture = MenusTexture("k07_p01", 1024, 768);
 		texture.pixelInset = new Rect(0, 0, 1024, 768);
 

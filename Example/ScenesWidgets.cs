@@ -11,8 +11,7 @@ public static partial class Scenes
 	[Scene]
 	static void Widgets()
 	{
-		GameObject toolBarObject = Make("ToolBar");
-		UIToolBar toolBar = toolBarObject.AddComponent<UIToolBar>();
+		UIToolBar toolBar = Make("ToolBar").AddComponent<UIToolBar>();
 		toolBar.m_Rect = new Rect(50, 400, 390, 40);
 		string[] labels = { "One", "Two", "Three" };
 		for (int i = 0; i < labels.Length; i++)

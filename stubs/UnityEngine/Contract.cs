@@ -142,5 +142,5 @@ namespace UnityEngine
 	public partial class Transform : Component { }
 
 	// GUI.RunFrame(onGui, click, typedText), GUI.ResetState() and GUI.DrawList (DrawItem: Kind, Rect, Text)
-	// are written in Gui.cs by the GUI part.
+	// are in Gui.cs.
 }

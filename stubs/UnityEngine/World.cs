@@ -73,8 +73,7 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(c.GetType(), name);
 			if (m == null)
 				return;
-			object result = Invoke(c, m, null);
-			IEnumerator routine = result as IEnumerator;
+			IEnumerator routine = Invoke(c, m, null) as IEnumerator;
 			if (routine != null && c is MonoBehaviour)
 				StartCoroutine((MonoBehaviour)c, routine);
 		}
@@ -391,8 +390,7 @@ namespace UnityEngine
 				if (target == null)
 					continue;
 				received = true;
-				object result = Invoke(c, target, args);
-				IEnumerator routine = result as IEnumerator;
+				IEnumerator routine = Invoke(c, target, args) as IEnumerator;
 				if (routine != null)
 					StartCoroutine((MonoBehaviour)c, routine);
 			}
