@@ -18,7 +18,7 @@ public partial class SelfDestroy : MonoBehaviour {
 		}
 		// Emission stops once elapsed time exceeds timeToStopEmit; zeroing it makes the next
 		// Update remove this component.
-		if (!(Time.time - startTime <= timeToStopEmit)) {
+		if (Time.time - startTime > timeToStopEmit) {
 			gameObject.particleEmitter.emit = false;
 			timeToStopEmit = 0f;
 		}
