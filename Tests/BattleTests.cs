@@ -76,7 +76,7 @@ public class BattleTests
 		return model.GetComponentsInChildren<Transform>().Any(t => t.name == name);
 	}
 
-	// Job 12: the chain grows with the level; the sword's arc hits the target beside, the spear's rect the one ahead,
+	// The chain grows with the level; the sword's arc hits the target beside, the spear's rect the one ahead,
 	// each hit for FightingFomula's damage (level 1 attack 100, arms 10 and sword 50 or spear 70: against defence 160 and
 	// armour 30 less penetration 10, 160 * 160 / 320 * 0.8 = 64, against none all of it); hits add to the combo (gone
 	// 3 s later) and the gauges, and shake the camera.
@@ -109,7 +109,7 @@ public class BattleTests
 		Assert.Equal(10000 - 2 * 64, beside.HP);
 	}
 
-	// Job 13: mounting needs a full knight gauge; the rider sits on the horse, the camera follows the horse; the rider's
+	// Mounting needs a full knight gauge; the rider sits on the horse, the camera follows the horse; the rider's
 	// attack hits through the horse; the rush (paid from the anger gauge) hits what is within the horse skill's range
 	// with its rush factor and breaks the barrel on its way out of the path finder.
 	[Fact]
@@ -166,7 +166,7 @@ public class BattleTests
 		Assert.InRange((pc.KnightModel.transform.position - at).magnitude, 0.6f, 0.8f);
 	}
 
-	// Job 20: the level_up effect plays on the main character for 3 s.
+	// The level_up effect plays on the main character for 3 s.
 	[Fact]
 	public void PlayLevelUpPlaysTheEffectOnTheMainCharacter()
 	{

@@ -56,7 +56,7 @@ public class EnemiesTests
 		return began;
 	}
 
-	// Job 14: the level's first wave comes round the player, walks up and hits him for FightingFomula's damage; each
+	// The level's first wave comes round the player, walks up and hits him for FightingFomula's damage; each
 	// kill counts and the cleared wave brings the next; the dead go after their dead time.
 	[Fact]
 	public void LevelWavesComeAttackAndCountTheirKills()
@@ -215,7 +215,7 @@ public class EnemiesTests
 		Assert.False(enemy);
 	}
 
-	// Job 15: in the Orz arena corpses walk in (the walk clip), stand (the wait clip), attack every 2 s with the two
+	// In the Orz arena corpses walk in (the walk clip), stand (the wait clip), attack every 2 s with the two
 	// attack clips in turn, their event hitting the player; dead they play their death and go a second later. Their
 	// kills count into Record_Orz_Kill too.
 	[Fact]
@@ -250,7 +250,7 @@ public class EnemiesTests
 		Assert.All(corpses, c => Assert.False(c));
 	}
 
-	// Job 16: NPC006 and NPC007 walk to knight_move and stop at their distance, attack every 2 s there; each hit of the
+	// NPC006 and NPC007 walk to knight_move and stop at their distance, attack every 2 s there; each hit of the
 	// hero hurts them, the tenth kills them, and they go 2 s (NPC006) or 5 s (NPC007) later.
 	[Fact]
 	public void PrototypeMonstersWalkAttackEveryTwoSecondsHurtAndDie()

@@ -46,7 +46,7 @@ public class HudTests : IDisposable
 		EngineHost.Frames(frames);
 	}
 
-	// Job 11: the HP bar (201 long when full) follows the damage and flashes at a quarter; the EXP bar (50 of level 1's
+	// The HP bar (201 long when full) follows the damage and flashes at a quarter; the EXP bar (50 of level 1's
 	// 100); level, kill count and wave; the gauge lights by tenths, gold with the backlight when full; the combo's
 	// flipbook, gone 2 s after its end; taps on attack, health item, skill and knight (gauges short: their potion buttons
 	// pop out), change, knight (full) and shop; an achievement reached shows for 3 s.
@@ -191,7 +191,7 @@ public class HudTests : IDisposable
 		Assert.Equal("MainPage", PlayerPrefs.GetString("NextLoadingPage"));
 	}
 
-	// Job 1 in the battle: the reward rate is the silver bonus of the game server's event for the battle's kind (in
+	// In the battle the reward rate is the silver bonus of the game server's event for the battle's kind (in
 	// 2030: the second arena x2, the story none), shown once the answer comes; silver counts up to what was added.
 	[Fact]
 	public void TheRewardTextShowsTheServersSilverBonusAndCountsUp()

@@ -62,7 +62,7 @@ public class MenusTests : IDisposable
 			Click(337, DialogY);
 	}
 
-	// Job 6: each button stores its page and goes through LoadingPage to it; home on the option page
+	// Each button stores its page and goes through LoadingPage to it; home on the option page
 	// comes back; exit quits.
 	[Fact]
 	public void MainPageButtonsGoThroughTheLoadingPage()
@@ -154,7 +154,7 @@ public class MenusTests : IDisposable
 		Assert.False(Drawn("k01_p06"));
 	}
 
-	// Job 7: the language cycles through every language and the rows follow; sound and music stay off
+	// The language cycles through every language and the rows follow; sound and music stay off
 	// after the page is loaded again.
 	[Fact]
 	public void OptionsCycleTheLanguageAndKeepSoundAndMusic()
@@ -181,7 +181,7 @@ public class MenusTests : IDisposable
 		Assert.True(Drawn(UI(12005)));
 	}
 
-	// Job 7: a backup saved to the game server comes back on load, after its confirmation.
+	// A backup saved to the game server comes back on load, after its confirmation.
 	[Fact]
 	public void ABackupSavedToTheServerLoadsBack()
 	{
@@ -317,7 +317,7 @@ public class MenusTests : IDisposable
 			EngineHost.Events.Where(e => e.StartsWith("[MessageBox] Debug Mode")).Select(e => e.Substring(25).Replace(" Reset !!!", "")).ToArray());
 	}
 
-	// Job 8: a completed achievement shows its name, text and progress, pays its diamonds once and
+	// A completed achievement shows its name, text and progress, pays its diamonds once and
 	// stays claimed.
 	[Fact]
 	public void ACompletedAchievementPaysItsRewardOnce()

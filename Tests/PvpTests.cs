@@ -56,7 +56,7 @@ public class PvpTests : IDisposable
 		return EngineHost.Events.Contains("[Application] LoadLevel LoadingPage") && MPlayerPrefab.GetString("NextLoadingPage") == next;
 	}
 
-	// Job 10: the name typed in, both lists come from the server; the first row's tap dresses the model in its
+	// The name typed in, both lists come from the server; the first row's tap dresses the model in its
 	// gear and saves it and the four rows after it as enemy slots 5 to 1; a free challenge loads the PvP battle.
 	[Fact]
 	public void NamedPlayerPicksAnOpponentAndAFreeChallengeLoadsTheBattle()

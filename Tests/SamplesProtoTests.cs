@@ -36,7 +36,7 @@ public class SamplesProtoTests
 		return began;
 	}
 
-	// Job 17: the stick (the host's axes) turns and moves the hero relative to the camera.
+	// The stick (the host's axes) turns and moves the hero relative to the camera.
 	[Fact]
 	public void HeroMovesWithTheStick()
 	{
@@ -49,7 +49,7 @@ public class SamplesProtoTests
 		Assert.True(hero.animation.IsPlaying("mon_bmove_000"));
 	}
 
-	// Job 17: each press before a hit ends chains the next hit with its rush step; hits in range count
+	// Each press before a hit ends chains the next hit with its rush step; hits in range count
 	// into the score text, and the last hit shakes the camera.
 	[Fact]
 	public void FireChainsHitsAsPressesAllowAndCountsThem()
@@ -80,7 +80,7 @@ public class SamplesProtoTests
 		Assert.True(hero.transform.position.x > 1.5f);
 	}
 
-	// Job 17: the skill clip hits all corpses around the hero twice, at 0.6 s and 1.2 s.
+	// The skill clip hits all corpses around the hero twice, at 0.6 s and 1.2 s.
 	[Fact]
 	public void SkillHitsTwice()
 	{
@@ -92,7 +92,7 @@ public class SamplesProtoTests
 		Assert.Equal("4", Score());
 	}
 
-	// Job 18: the knight waits, moves by the axes, waits again; its attack clip plays once on layer 1.
+	// The knight waits, moves by the axes, waits again; its attack clip plays once on layer 1.
 	[Fact]
 	public void KnightMovesOrWaitsBySpeed()
 	{
@@ -119,7 +119,7 @@ public class SamplesProtoTests
 
 	const string ObbName = "main.1.com.example.obbsample.obb";
 
-	// Job 19: with no OBB file, Scene1 asks the local server for its length, downloads it into the OBB
+	// With no OBB file, Scene1 asks the local server for its length, downloads it into the OBB
 	// folder, and loads Scene2 once it is there.
 	[Fact]
 	public void DownloadsTheObbThenLoadsScene2()
@@ -144,7 +144,7 @@ public class SamplesProtoTests
 		}
 	}
 
-	// Job 19: with the file already there, Scene2 loads after the first frame and the server is not asked.
+	// With the file already there, Scene2 loads after the first frame and the server is not asked.
 	[Fact]
 	public void LoadsScene2AtOnceWhenTheObbIsThere()
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 public class SamplesTests
 {
-	// Job 2: the effect emits until timeToStopEmit, the component then removes itself, the object goes at timeToDestroy.
+	// The effect emits until timeToStopEmit, the component then removes itself, the object goes at timeToDestroy.
 	[Fact]
 	public void SelfDestroyStopsEmittingThenDestroysTheEffect()
 	{

@@ -20,7 +20,7 @@ public class ServicesTests : IDisposable
 		return checker;
 	}
 
-	// Job 1: inside the seeded 2026–2036 event (the last row), a multiplier above 1 turns its bonus on; 4 is kept as 3 but off,
+	// Inside the seeded 2026–2036 event (the last row), a multiplier above 1 turns its bonus on; 4 is kept as 3 but off,
 	// 0.5 as 1 and off; the callback gets true.
 	[Fact]
 	public void AnEventWindowHoldingTheServerTimeSetsTheBonuses()

@@ -46,7 +46,7 @@ public class StoreTests : IDisposable
 		return pc.PCModel.GetComponent<SkinnedMeshRenderer>().materials.Select(m => m.name).ToArray();
 	}
 
-	// Job 9: the list opens on the first weapon not owned; its board compares it with the weapon in hand;
+	// The list opens on the first weapon not owned; its board compares it with the weapon in hand;
 	// buying it with silver pays, adds, wears and saves it, and the list then shows it equipped.
 	[Fact]
 	public void BuyingWithSilverPaysAddsSavesAndTheListShowsItEquipped()

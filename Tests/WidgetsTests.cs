@@ -17,7 +17,7 @@ public class WidgetsTests
 		return GUI.DrawList.Any(d => d.Text == text);
 	}
 
-	// Job 5: the window draws the wrap's label and the button inside it; the button's click reaches its handler.
+	// The window draws the wrap's label and the button inside it; the button's click reaches its handler.
 	[Fact]
 	public void WindowDrawsItsChildrenAndTheButtonClickReachesItsHandler()
 	{
