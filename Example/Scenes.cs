@@ -50,6 +50,14 @@ public static partial class Scenes
 			go.transform.parent = parent;
 		return go;
 	}
+
+	// A blank placeholder texture named after the art it stands for.
+	public static Texture2D BlankTexture(string name, int width = 64, int height = 64)
+	{
+		Texture2D texture = new Texture2D(width, height);
+		texture.name = name;
+		return texture;
+	}
 }
 
 [AttributeUsage(AttributeTargets.Method)]

@@ -29,9 +29,9 @@ public static partial class Scenes
 		global::ArenaPage arena = page.AddComponent<global::ArenaPage>();
 		arena.m_Skin = skin;
 		arena.m_iArena = int.Parse(Arg(0, "1"));
-		arena.m_tBackground = ArenaTexture("k10_p01");
-		arena.m_tStela = ArenaTexture("k10_p02");
-		arena.m_tArrow = new Texture[] { ArenaTexture("k10_p07"), ArenaTexture("k10_p08") };
+		arena.m_tBackground = BlankTexture("k10_p01");
+		arena.m_tStela = BlankTexture("k10_p02");
+		arena.m_tArrow = new Texture[] { BlankTexture("k10_p07"), BlankTexture("k10_p08") };
 		page.AddComponent<ArenaMenuController>().skin = skin;
 		page.SetActive(true);
 	}
@@ -41,12 +41,5 @@ public static partial class Scenes
 		GameObject go = Make(name);
 		go.AddComponent<GUITexture>().pixelInset = inset;
 		return go;
-	}
-
-	static Texture2D ArenaTexture(string name)
-	{
-		Texture2D texture = new Texture2D(64, 64);
-		texture.name = name;
-		return texture;
 	}
 }

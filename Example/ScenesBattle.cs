@@ -53,30 +53,30 @@ public static partial class Scenes
 		controller.SetActive(false);
 		HUDController hud = controller.AddComponent<HUDController>();
 		hud.skin = new GUISkin();
-		hud.healthBackgroundTexture = BattleTexture("hp_bg");
-		hud.healthHpBarTexture = BattleTexture("hp_bar");
-		hud.healthExpBarTexture = BattleTexture("exp_bar");
-		hud.healthHighlightTexture = BattleTexture("hp_highlight");
-		hud.healthGlassTexture = BattleTexture("hp_glass");
-		hud.rewardSilverTexture = BattleTexture("silver");
-		hud.orzKillCountTexture = BattleTexture("kill_orz");
-		hud.totalKillCountTexture = BattleTexture("kill_total");
-		hud.pvpKillCountTexture = BattleTexture("kill_pvp");
+		hud.healthBackgroundTexture = BlankTexture("hp_bg");
+		hud.healthHpBarTexture = BlankTexture("hp_bar");
+		hud.healthExpBarTexture = BlankTexture("exp_bar");
+		hud.healthHighlightTexture = BlankTexture("hp_highlight");
+		hud.healthGlassTexture = BlankTexture("hp_glass");
+		hud.rewardSilverTexture = BlankTexture("silver");
+		hud.orzKillCountTexture = BlankTexture("kill_orz");
+		hud.totalKillCountTexture = BlankTexture("kill_total");
+		hud.pvpKillCountTexture = BlankTexture("kill_pvp");
 		hud.comboBackgroundTexture = BattleTextures("combo_bg", 5);
-		hud.comboTextTexture = BattleTexture("combo_text");
+		hud.comboTextTexture = BlankTexture("combo_text");
 		hud.comboNumberTexture = BattleTextures("combo_number", 10);
 		hud.comboNumberRect = new Rect[4];
 		for (int i = 0; i < 4; i++)
 			hud.comboNumberRect[i] = new Rect(-50 - 30 * i, 80, 30, 45);
-		hud.shopBtnPromptTexture = BattleTexture("shop_prompt");
-		hud.sBtnBGTexture = BattleTexture("item_btn_bg");
-		hud.bBtnBoardTexture = BattleTexture("btn_board");
-		hud.bBtnBGTexture = BattleTexture("btn_bg");
+		hud.shopBtnPromptTexture = BlankTexture("shop_prompt");
+		hud.sBtnBGTexture = BlankTexture("item_btn_bg");
+		hud.bBtnBoardTexture = BlankTexture("btn_board");
+		hud.bBtnBGTexture = BlankTexture("btn_bg");
 		hud.goldLightBtnTexture = BattleTextures("light_gold", 11);
 		hud.greenLightBtnTexture = BattleTextures("light_green", 11);
 		hud.orangeLightBtnTexture = BattleTextures("light_orange", 11);
 		GameObject backlight = Make("Backlight", null, controller.transform);
-		backlight.AddComponent<GUITexture>().texture = BattleTexture("backlight");
+		backlight.AddComponent<GUITexture>().texture = BlankTexture("backlight");
 		hud.backlightBtnTexture = backlight.guiTexture;
 		GameObject stick = (GameObject)Resources.Load("FightingHUD/Joystick", typeof(GameObject));
 		stick.guiTexture.pixelInset = new Rect(-64f, -64f, 128f, 128f);
@@ -86,18 +86,11 @@ public static partial class Scenes
 		Make("MainController", "main_control").AddComponent<MainController>();
 	}
 
-	static Texture2D BattleTexture(string name)
-	{
-		Texture2D texture = new Texture2D(64, 64);
-		texture.name = name;
-		return texture;
-	}
-
 	static Texture[] BattleTextures(string name, int count)
 	{
 		Texture[] textures = new Texture[count];
 		for (int i = 0; i < count; i++)
-			textures[i] = BattleTexture(name + "_" + i);
+			textures[i] = BlankTexture(name + "_" + i);
 		return textures;
 	}
 }

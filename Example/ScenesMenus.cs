@@ -27,17 +27,10 @@ public static partial class Scenes
 		return numbers;
 	}
 
-	static Texture2D MenusTexture(string name, int width, int height)
-	{
-		Texture2D texture = new Texture2D(width, height);
-		texture.name = name;
-		return texture;
-	}
-
 	// A skin style whose normal background has the art's size.
 	static void MenusStyle(GUISkin skin, string name, int width, int height)
 	{
-		skin.GetStyle(name).normal.background = MenusTexture(name, width, height);
+		skin.GetStyle(name).normal.background = BlankTexture(name, width, height);
 	}
 
 	// `MainPage [Key=Value...] [signin] [offline]`: the buttons Shop (140,600), Friend (320,600), Option
@@ -58,10 +51,10 @@ public static partial class Scenes
 		GameObject page = Make("MainPage");
 		page.AddComponent<global::MainPage>().m_Skin = skin;
 		MainPageMenu menu = page.AddComponent<MainPageMenu>();
-		menu.m_tBackground = MenusTexture("k01_p01", 1024, 768);
-		menu.m_tBackgroundAlpha = MenusTexture("k01_p02", 1024, 768);
-		menu.m_tExtraBtn = MenusTexture("k01_p05", 180, 38);
-		menu.m_tAchievementHint = MenusTexture("k01_p06", 32, 32);
+		menu.m_tBackground = BlankTexture("k01_p01", 1024, 768);
+		menu.m_tBackgroundAlpha = BlankTexture("k01_p02", 1024, 768);
+		menu.m_tExtraBtn = BlankTexture("k01_p05", 180, 38);
+		menu.m_tAchievementHint = BlankTexture("k01_p06", 32, 32);
 		menu.height = 600;
 	}
 
@@ -84,7 +77,7 @@ public static partial class Scenes
 		skin.GetStyle("About").wordWrap = true;
 
 		GUITexture texture = Make("Background").AddComponent<GUITexture>();
-		texture.texture = MenusTexture("k07_p01", 1024, 768);
+		texture.texture = BlankTexture("k07_p01", 1024, 768);
 		texture.pixelInset = new Rect(0, 0, 1024, 768);
 
 		// Inactive while the inspector values go in, so OptionUI's Awake finds both menus named.
@@ -102,8 +95,8 @@ public static partial class Scenes
 		about.m_fGridHeight = 440;
 		OptionUI ui = main.AddComponent<OptionUI>();
 		ui.m_Skin = skin;
-		ui.m_tLeftArrow = MenusTexture("k07_p10", 38, 38);
-		ui.m_tRightArrow = MenusTexture("k07_p11", 38, 38);
+		ui.m_tLeftArrow = BlankTexture("k07_p10", 38, 38);
+		ui.m_tRightArrow = BlankTexture("k07_p11", 38, 38);
 		ui.m_rRecord = new Rect(70, 104, 104, 102);
 		main.SetActive(true);
 	}
@@ -147,8 +140,8 @@ public static partial class Scenes
 		info.m_rRewardContentRect = new Rect(180, 190, 100, 40);
 		info.m_rReceivedRect = new Rect(110, 300, 220, 50);
 		info.m_rButtonRect = new Rect(110, 300, 220, 50);
-		info.m_RewardTex = MenusTexture("k15_p03", 40, 40);
-		info.m_MaskTex = MenusTexture("k15_p04", 100, 100);
+		info.m_RewardTex = BlankTexture("k15_p03", 40, 40);
+		info.m_MaskTex = BlankTexture("k15_p04", 100, 100);
 		info.MainPlayer = pc;
 		info.Skin = skin;
 		info.SetAchievement(entry, complete.Contains(entry));

@@ -39,13 +39,13 @@ public static partial class Scenes
 		page.m_Skin = skin;
 		Texture[] t = new Texture[32];
 		for (int i = 0; i < t.Length; i++)
-			t[i] = MenusTexture("k11_p" + i, 64, 64);
+			t[i] = BlankTexture("k11_p" + i, 64, 64);
 		page.m_tForegroundTexture = t[0];
 		page.m_tShadowTexture = t[1];
 		page.m_tTypeMenuItems = new[] { t[2], t[3], t[4] };
 		page.m_tSelectedTypeMenuItems = new[] { t[5], t[6], t[7] };
 		page.m_tLockedMenuItem = t[8];
-		page.m_tPlayerEntry = MenusTexture("k11_p9", 440, 96);
+		page.m_tPlayerEntry = BlankTexture("k11_p9", 440, 96);
 		page.m_tPlayerTargeted = t[10];
 		page.m_tPlayerSelected = t[11];
 		page.m_tChainsTexture = t[12];

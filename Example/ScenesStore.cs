@@ -31,7 +31,7 @@ public static partial class Scenes
 		shop.m_fGridHeight = 160;
 
 		Make("ShowcaseBoard").AddComponent<StoreShowcaseBoard>().m_Skin = skin;
-		Make("ScrollPoints").AddComponent<ScrollPoints>().TScrollPoints = new Texture[] { StoreTex("DotsTop", 16, 8), StoreTex("Dot", 16, 24), StoreTex("DotOn", 16, 24), StoreTex("DotsBottom", 16, 8) };
+		Make("ScrollPoints").AddComponent<ScrollPoints>().TScrollPoints = new Texture[] { BlankTexture("DotsTop", 16, 8), BlankTexture("Dot", 16, 24), BlankTexture("DotOn", 16, 24), BlankTexture("DotsBottom", 16, 8) };
 		Make("AppStore").AddComponent<IAppStore>();
 		GameObject viewer = Make("PCViewerCamera");
 		viewer.AddComponent<Camera>();
@@ -47,11 +47,11 @@ public static partial class Scenes
 
 		StoreShowcase s = go.AddComponent<StoreShowcase>();
 		s.m_Skin = skin;
-		s.m_Arrow = new Texture[] { StoreTex("ArrowLeft", 48, 48), StoreTex("ArrowRight", 48, 48), StoreTex("ArrowUp", 48, 24), StoreTex("ArrowDown", 48, 24) };
+		s.m_Arrow = new Texture[] { BlankTexture("ArrowLeft", 48, 48), BlankTexture("ArrowRight", 48, 48), BlankTexture("ArrowUp", 48, 24), BlankTexture("ArrowDown", 48, 24) };
 		s.m_rShopEntryBtnRect = new Rect(0, 0, 448, 136);
-		s.m_tShopEntry = StoreTex("ShopEntry");
-		s.m_tChainsTexture = StoreTex("Chains");
-		s.m_tShopIconCover = StoreTex("IconCover");
+		s.m_tShopEntry = BlankTexture("ShopEntry");
+		s.m_tChainsTexture = BlankTexture("Chains");
+		s.m_tShopIconCover = BlankTexture("IconCover");
 		s.m_rParams = Enumerable.Range(0, 6).Select(i => new Rect(130 + 140 * (i / 3), 60 + 20 * (i % 3), 0, 20)).ToArray();
 		s.m_rShowcaseParams = Enumerable.Range(0, 7).Select(i => new Rect(215, 84 + 19 * i, 0, 19)).ToArray();
 		s.m_TypeAll = StoreTabs("All");
@@ -60,28 +60,21 @@ public static partial class Scenes
 		s.m_TypeArmors = StoreTabs("Bodies", "Heads", "Arms", "Legs", "Capes", "Suits");
 		s.m_TypeItems = StoreTabs("Health", "Rage", "Horns", "Revives");
 		s.m_TypeBanks = StoreTabs("Diamonds", "Silver", "Free");
-		s.m_ShowcaseBoard = StoreTex("Board");
-		s.m_ShowcaseChain = StoreTex("BoardChain");
-		s.m_ShowcaseIconCover = StoreTex("BoardIconCover");
-		s.m_ShowcaseSkillIconCover = StoreTex("BoardSkillIconCover");
-		s.m_ShowcaseItemCount = StoreTex("ItemCount");
-		s.m_ShowcaseItemNumber = StoreTex("ItemNumber");
-		s.m_ShowcaseCostIcon = new Texture[] { StoreTex("CostSilver"), StoreTex("CostHonor"), StoreTex("CostDiamond"), StoreTex("CostFree"), StoreTex("CostCash") };
-		s.m_ShowcaseTapjoyBtn = StoreTex("Go");
-		s.m_ShowcaseDeleteLine = StoreTex("DeleteLine");
+		s.m_ShowcaseBoard = BlankTexture("Board");
+		s.m_ShowcaseChain = BlankTexture("BoardChain");
+		s.m_ShowcaseIconCover = BlankTexture("BoardIconCover");
+		s.m_ShowcaseSkillIconCover = BlankTexture("BoardSkillIconCover");
+		s.m_ShowcaseItemCount = BlankTexture("ItemCount");
+		s.m_ShowcaseItemNumber = BlankTexture("ItemNumber");
+		s.m_ShowcaseCostIcon = new Texture[] { BlankTexture("CostSilver"), BlankTexture("CostHonor"), BlankTexture("CostDiamond"), BlankTexture("CostFree"), BlankTexture("CostCash") };
+		s.m_ShowcaseTapjoyBtn = BlankTexture("Go");
+		s.m_ShowcaseDeleteLine = BlankTexture("DeleteLine");
 		go.SetActive(true);
-	}
-
-	static Texture2D StoreTex(string name, int width = 64, int height = 64)
-	{
-		Texture2D texture = new Texture2D(width, height);
-		texture.name = name;
-		return texture;
 	}
 
 	// A normal and a selected texture for each name.
 	static Texture[] StoreTabs(params string[] names)
 	{
-		return names.SelectMany(n => new Texture[] { StoreTex(n), StoreTex(n + "_on") }).ToArray();
+		return names.SelectMany(n => new Texture[] { BlankTexture(n), BlankTexture(n + "_on") }).ToArray();
 	}
 }

@@ -51,8 +51,8 @@ public static partial class Scenes
 		points.m_Position = new Vector2(820, 50);
 		points.TScrollPoints = new Texture[]
 		{
-			WidgetsTexture("PointTop", 16, 8), WidgetsTexture("PointLine", 16, 16),
-			WidgetsTexture("PointPin", 16, 16), WidgetsTexture("PointBottom", 16, 8)
+			BlankTexture("PointTop", 16, 8), BlankTexture("PointLine", 16, 16),
+			BlankTexture("PointPin", 16, 16), BlankTexture("PointBottom", 16, 8)
 		};
 		points.Reset(10, 20, 0);
 
@@ -75,12 +75,5 @@ public static partial class Scenes
 		{
 			points.SetFocusItem(menu.iRowIdx);
 		};
-	}
-
-	static Texture2D WidgetsTexture(string name, int width, int height)
-	{
-		Texture2D texture = new Texture2D(width, height);
-		texture.name = name;
-		return texture;
 	}
 }
